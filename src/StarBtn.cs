@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component that defines no fields or behaviour.
+/// </summary>
+public class StarBtn : MonoBehaviour {
+}
