@@ -678,10 +678,9 @@ public class Globals : MonoBehaviour {
 	}
 	public static string fframesToTime(float frames){
 		if(frames == -1 || frames == ConstStorage.VERY_BIG_TIME) { return "-:--.--"; }
-		float sec = frames * ifps;
+		// Rounded to thousandths first, so a fraction near 1 carries into the seconds.
+		float sec = Mathf.Round(1000.0f * frames * ifps) / 1000.0f;
 		string msecStr;
-		// Thousandths are rounded, so a fraction near 1 can become 1000 and wrap to 0 without
-		// carrying into the seconds.
 		float msec = Mathf.Round(1000.0f * sec) % 1000;
 		msecStr = msec.ToString();
 		if(msecStr.Length == 1){ msecStr = "00" + msecStr; }

@@ -9,6 +9,7 @@ using UnityStandardAssets.Vehicles.Car;
 /// activation.
 /// </summary>
 public class Gui : MonoBehaviour {
+	public enum NavDirection { RIGHT = 0, UP = 1, LEFT = 2, DOWN = 3 }
 	public GameObject logoScreen;
 	public GameObject welcomeScreen;
 	public GameObject inGameUI;

@@ -349,9 +349,7 @@ public class Gui3D : MonoBehaviour
             toKeyMode();
         }
             
-        // The bare CancelInvoke cancels every pending Invoke on this component, including
-        // hideUnlockHint and winShown, not only releaseWait.
-        CancelInvoke();
+        CancelInvoke("releaseWait");
         Invoke("releaseWait", 0.4f);
 
         if (inGameUI.activeSelf)

@@ -136,21 +136,21 @@ public class Scene : MonoBehaviour
     carController.setTimePlaces(places);
 
     if (Globals.chapter == 0)
-      GetComponent<DayTime>().setMorning();
+      GetComponent<AmbientSetter>().setMorning();
 
     if (Globals.chapter == 1)
     {
       if (Globals.dv)
-        GetComponent<DayTime>().setSunset();
+        GetComponent<AmbientSetter>().setSunset();
       else
-        GetComponent<DayTime>().setDay();
+        GetComponent<AmbientSetter>().setDay();
     }
 
     if (Globals.chapter == 2)
-      GetComponent<DayTime>().setSunset();
+      GetComponent<AmbientSetter>().setSunset();
 
     if (Globals.chapter == 3)
-      GetComponent<DayTime>().setMist();
+      GetComponent<AmbientSetter>().setMyst();
   }
 
   private void enableCheckpoints()
@@ -233,7 +233,7 @@ public class Scene : MonoBehaviour
       carController.bodyReset();
       camSwitcher.setCamera("thirdPerson", false);
       GetComponent<DemoModeSwitcher>().switchToDemo();
-      GetComponent<DayTime>().setMenu();
+      GetComponent<AmbientSetter>().setMenu();
       collectable.gameObject.SetActive(false);
       Globals.savePlayerData();
     }
@@ -402,7 +402,7 @@ public class Scene : MonoBehaviour
     carController.triggerDelegate = onCarTrigger;
 
     GetComponent<DemoModeSwitcher>().switchToDemo();
-    GetComponent<DayTime>().setMenu();
+    GetComponent<AmbientSetter>().setMenu();
 
     ss = GetComponent<SceneSounds>();
     rivals = GetComponent<Rivals>();

@@ -706,9 +706,8 @@ namespace UnityStandardAssets.Vehicles.Car
 			ApplyDrive(accel, footbrake);
 			CapSpeed();
 
-			// Always true after the clamp. It runs after ApplyDrive, so it overwrites the rear
-			// brake torque, even with handbrake 0.
-			if (handbrake >= 0f)
+			// It runs after ApplyDrive, so a pulled handbrake overrides the rear brake torque.
+			if (handbrake > 0f)
 			{
 				var hbTorque = handbrake * m_MaxHandbrakeTorque;
 				m_WheelColliders[2].brakeTorque = hbTorque;
@@ -941,7 +940,8 @@ namespace UnityStandardAssets.Vehicles.Car
 					}
 				}
 
-				// With four-wheel drive neither branch sets motorTorque here.
+				if (m_CarDriveType == CarDriveType.FourWheelDrive)
+					m_WheelColliders[i].motorTorque = thrustTorque;
 				if (m_CarDriveType == CarDriveType.RearWheelDrive)
 				if (i == 2 || i == 3)
 				{
