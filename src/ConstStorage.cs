@@ -1,8 +1,8 @@
 public static class ConstStorage
 {
     /// <summary>
-    /// "No time yet", in frames; a float holds it exactly, so it compares equal after the trip
-    /// through a float.
+    /// "No time yet", in frames. As a float it is the same value the win windows use for "no
+    /// best yet" (int.MaxValue), so it compares equal after the trip through a float.
     /// </summary>
-    public const int VERY_BIG_TIME = 999999;
+    public const int VERY_BIG_TIME = int.MaxValue;
 }

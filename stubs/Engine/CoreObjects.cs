@@ -126,6 +126,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        /// <summary>The object itself is always searched, active or not; below it an inactive child is skipped, with its children, unless includeInactive.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
@@ -134,9 +135,8 @@ namespace UnityEngine
         }
         static void collect<T>(GameObject g, bool inactive, List<T> found)
         {
-            if (!inactive && !g.activeInHierarchy) return;
             found.AddRange(g.components.OfType<T>());
-            foreach (Transform c in g.transform.children) collect(c.gameObject, inactive, found);
+            foreach (Transform c in g.transform.children) if (inactive || c.gameObject.activeSelf) collect(c.gameObject, inactive, found);
         }
         public T GetComponentInParent<T>()
         {

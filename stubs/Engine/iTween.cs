@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class iTween
 {
-    public enum EaseType { linear, easeOutSine, easeInOutSine, easeOutExpo, easeOutBounce }
+    public enum EaseType { linear, easeOutSine, easeInOutSine, easeOutExpo, easeOutBounce, easeOutElastic }
     public enum LoopType { none, pingPong }
 
     class Tween
@@ -151,6 +151,8 @@ public static class iTween
                 if (t < 2f / w) { t -= 1.5f / w; return n * t * t + 0.75f; }
                 if (t < 2.5f / w) { t -= 2.25f / w; return n * t * t + 0.9375f; }
                 t -= 2.625f / w; return n * t * t + 0.984375f;
+            case EaseType.easeOutElastic:
+                return t <= 0f || t >= 1f ? t : MathF.Pow(2f, -10f * t) * MathF.Sin((t * 10f - 0.75f) * 2f * MathF.PI / 3f) + 1f;
             default: return t;
         }
     }
