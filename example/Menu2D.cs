@@ -48,6 +48,7 @@ public static class Menu2D
         panel.stars = new Image[4];
         for (int i = 0; i < 4; i++) panel.stars[i] = image(i == 3 ? "Cup" : "Star" + (i + 1), screen.levelPanel.transform, -50 + 50 * i, 50);
         panel.bestTime = text("BestTime", screen.levelPanel.transform, "", 0, -50);
+        // Play starts the chosen level through the game, and the 2D menu goes off again behind the race.
         panel.playButton = simple(button("PlayButton", screen.levelPanel.transform, () => { Globals.game.startLevel(); root.SetActive(false); }, 0, -250, "Play"));
 
         // The level list: pages 500 wide of four LevelItem toggles, one chapter of twelve.

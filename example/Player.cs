@@ -57,6 +57,9 @@ public class Player
         {
             case "press": hold(key(w[1]), 1); break;
             case "hold": hold(key(w[1]), int.Parse(w[2])); break;
+            case "down": Input.hostKey(key(w[1]), true); Host.frame(); break;
+            case "up": Input.hostKey(key(w[1]), false); Host.frame(); break;
+            case "show": show(string.Join(" ", w.Skip(1))); break;
             case "wait": Host.seconds(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
             case "frames": Host.frames(int.Parse(w[1])); break;
             case "mouse": Input.hostMouse(new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0f)); break;
@@ -82,9 +85,20 @@ public class Player
         GameObject go = GameObject.Find(name);
         if (go == null) { output.WriteLine("nothing to click: " + name); return; }
         Toggle t = go.GetComponent<Toggle>();
+        Button b = go.GetComponent<Button>();
         if (t != null) t.isOn = !t.isOn;
-        else if (go.GetComponent<Button>() != null) go.GetComponent<Button>().onClick.Invoke();
+        else if (b != null && b.interactable) b.onClick.Invoke();
+        else if (b != null) output.WriteLine("not interactable: " + name);
         else output.WriteLine("not clickable: " + name);
+        Host.frame();
+    }
+
+    /// <summary>Switches on an object that the scene holds switched off, with the parents that hide it.</summary>
+    void show(string name)
+    {
+        Transform t = Resources.FindObjectsOfTypeAll<Transform>().FirstOrDefault(x => x.name == name);
+        if (t == null) { output.WriteLine("no such object: " + name); return; }
+        for (Transform p = t; p != null; p = p.parent) p.gameObject.SetActive(true);
         Host.frame();
     }
 

@@ -239,7 +239,7 @@ public class Game : MonoBehaviour {
         Globals.playerCar = scene.carController;
         Globals.ifps = Time.fixedDeltaTime;
         // Time.fixedDeltaTime 0.02 gives an fps of 50.
-        Globals.fps = (int)(1 / Globals.ifps);
+        Globals.fps = Mathf.RoundToInt(1 / Globals.ifps);
         resetTimeScale();
         // Comics start hidden and are shown only by startComic.
         comic.gameObject.SetActive(false);

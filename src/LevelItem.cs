@@ -47,9 +47,15 @@ public class LevelItem : MonoBehaviour
 		this.check();
 	}
 
+	/// <summary>The level of this item in the chapter GuiNew chose (1-based; the 3D menu's 0 counts as chapter 1).</summary>
+	private int level
+	{
+		get { return this.ind + Mathf.Max(Globals.chapter - 1, 0) * Globals.levelsInChapter; }
+	}
+
 	public void check()
 	{
-		if (Globals.getLevelAvailability(this.ind))
+		if (Globals.getLevelAvailability(this.level))
 		{
 			this.enable();
 		}
@@ -57,9 +63,9 @@ public class LevelItem : MonoBehaviour
 		{
 			this.disable();
 		}
-		this.setStars(Globals.getLevelStars(this.ind, -1f, false));
+		this.setStars(Globals.getLevelStars(this.level, -1f, false));
 		// Turns on the toggle of the current level so the list opens with it selected.
-		if (Globals.cLevel == this.ind && !this.tg.isOn)
+		if (Globals.cLevel == this.level && !this.tg.isOn)
 		{
 			this.tg.isOn = true;
 		}
@@ -117,8 +123,7 @@ public class LevelItem : MonoBehaviour
 		// Toggles also fire when turned off; only the newly selected item acts.
 		if (this.asc != null && this.tg != null && this.tg.isOn)
 		{
-			// ind counts within a chapter of 25 levels; chapter 2, index 3 gives level 28.
-			Globals.cLevel = this.ind + (Globals.chapter - 1) * 25;
+			Globals.cLevel = this.level;
 			this.asc.PlayOneShot(this.asc.clip);
 			if (LevelPanel.single != null)
 			{

@@ -100,6 +100,8 @@ namespace UnityEngine
     {
         /// <summary>The project ships no assets, so there are none to load.</summary>
         public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+        /// <summary>The objects of the scene, active or not, and the prefabs.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Component { return Host.allObjects().SelectMany(g => g.components).OfType<T>().ToArray(); }
     }
 
     /// <summary>Instantiate: a deep clone of an object's tree whose inner references point at the clone's own objects.</summary>
