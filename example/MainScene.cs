@@ -224,19 +224,7 @@ public static class MainScene
         scene.finish = finish.transform; scene.carUserControl = cuc; scene.panelWheels = panel;
         scene.dolphiTrigger = dolphi; scene.birdTrigger = bird;
 
-        foreach (GameObject r in roots) fill(r);
-    }
-
-    /// <summary>SceneFiller's blanks, plus the art's materials: unset Material fields and renderers get blank ones.</summary>
-    static void fill(GameObject root)
-    {
-        foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
-            for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (f.FieldType == typeof(Material) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(mb) == null) f.SetValue(mb, mat(f.Name));
-        SceneFiller.fill(root);
-        foreach (Renderer r in root.GetComponentsInChildren<Renderer>(true))
-            if (r.sharedMaterial == null) r.sharedMaterials = new[] { mat(r.name), mat(r.name + "Face") };
+        foreach (GameObject r in roots) SceneFiller.fill(r);
     }
 
     static void level(string name, Transform pack, int checkpoints, int leaves)
@@ -345,7 +333,7 @@ public static class MainScene
     static GameObject at(GameObject g, float z) { g.transform.localPosition = new Vector3(0f, 0.5f, z); return g; }
     static void label(Transform parent, string name, string text) { add<TextMesh>(name, parent).text = text; }
     static Material mat(string name) { return new Material((Shader)null) { name = name }; }
-    static GameObject prefab(GameObject g) { fill(g); roots.Remove(g); return Host.asPrefab(g); }
+    static GameObject prefab(GameObject g) { SceneFiller.fill(g); roots.Remove(g); return Host.asPrefab(g); }
     static void set(object o, string field, object value) { o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value); }
 
     internal static GameObject go(string name, Transform parent)

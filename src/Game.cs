@@ -179,8 +179,8 @@ public class Game : MonoBehaviour {
 
     public void onFinish()
     {
-        // Race time is sent in milliseconds, so 12.345 s is sent as 12345.
-        Globals.game.ga.LogEvent("InGame", "Finish", "Level_" + Globals.cLevel, (long)(Globals.lastRace.time*1000f));
+        // Race time is kept in frames and sent in milliseconds, so 12.345 s is sent as 12345.
+        Globals.game.ga.LogEvent("InGame", "Finish", "Level_" + Globals.cLevel, (long)(Globals.lastRace.time*Globals.ifps*1000f));
         scene.unbindCamera();
         scene.disableScene();
         LevelData ld = Globals.currentLevel;

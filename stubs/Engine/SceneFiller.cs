@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class SceneFiller
     {
-        /// <summary>Fills the unset engine-object fields of every script under root: an engine component on a new child named after the field, or a blank asset. The game's own scripts are left to the scene.</summary>
+        /// <summary>Fills the unset engine-object fields of every script under root: an engine component on a new child named after the field, or a blank asset; a renderer with no material gets blank ones. The game's own scripts are left to the scene.</summary>
         public static void fill(GameObject root)
         {
             foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
@@ -18,6 +18,8 @@ namespace UnityEngine
                         if (!serialized || f.IsInitOnly || !typeof(Object).IsAssignableFrom(f.FieldType) || (Object)f.GetValue(mb) != null) continue;
                         f.SetValue(mb, blank(f.FieldType, f.Name, mb.transform));
                     }
+            foreach (Renderer r in root.GetComponentsInChildren<Renderer>(true))
+                if (r.sharedMaterial == null) r.sharedMaterials = new[] { (Material)blank(typeof(Material), r.name, null), (Material)blank(typeof(Material), r.name + "Face", null) };
         }
 
         public static Object blank(Type type, string name, Transform parent)
@@ -31,8 +33,8 @@ namespace UnityEngine
                 if (type == typeof(Transform) || type == typeof(Component)) return go.transform;
                 return go.GetComponent(type) ?? go.AddComponent(type);
             }
-            if (type.GetConstructor(Type.EmptyTypes) == null) return null;
-            Object asset = (Object)Activator.CreateInstance(type);
+            if (type != typeof(Material) && type.GetConstructor(Type.EmptyTypes) == null) return null;
+            Object asset = type == typeof(Material) ? new Material((Shader)null) : (Object)Activator.CreateInstance(type);
             asset.name = name;
             return asset;
         }

@@ -1,0 +1,144 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RaceTests
+{
+    static readonly string[] toLevelOne = { "wait 6", "press Return", "wait 1", "press Return", "wait 1", "press Return", "wait 1", "press Escape", "wait 3" };
+
+    static Transform car { get { return Globals.playerCar.transform; } }
+
+    static void moveCar(float y, float z) { car.position = new Vector3(0f, y, z); }
+
+    [Fact]
+    public void keysLeadThroughMenuToLevelOneWithItsComicAndBackOut()
+    {
+        using (Session s = new Session())
+        {
+            s.run("wait 6", "press Return", "wait 1");
+            Assert.StartsWith("screens: Chapters3D", s.screen());
+            s.run("press Return", "wait 1");
+            Assert.StartsWith("screens: LevelsGrid", s.screen());
+            s.run("press RightArrow", "wait 1", "press Return", "wait 2");
+            Assert.StartsWith("screens: LevelsGrid", s.screen());
+            s.run("press Backspace", "wait 1");
+            Assert.StartsWith("screens: Chapters3D", s.screen());
+            s.run("press Backspace", "wait 1");
+            Assert.StartsWith("screens: Welcome3D", s.screen());
+            s.run("press Return", "wait 1", "press Return", "wait 1", "press LeftArrow", "wait 1", "press Return", "wait 1");
+            Assert.StartsWith("screens: Comic", s.screen());
+            s.run("press Escape", "wait 3");
+            Assert.StartsWith("screens: InGameUI", s.screen());
+            Assert.Contains("Target0: 0:10.00", s.screen());
+        }
+    }
+
+    [Fact]
+    public void gasDrivesOverFinishToWinWindowSavesResultAndEnterGoesOn()
+    {
+        using (Session s = new Session())
+        {
+            s.run(toLevelOne);
+            s.run("hold UpArrow 600", "wait 1");
+            string win = s.screen();
+            Assert.Contains("title: AWESOME!", win);
+            Assert.Contains("time: Time:        0:08.248", win);
+            WinWindow3D w = UnityEngine.Object.FindObjectOfType<WinWindow3D>();
+            Assert.Equal(3, w.stars.Count(r => r.sharedMaterial == w.starMat));
+            Assert.Equal(Globals.lastRace.time, Saver.loadUserFromFile().results["LevelFirst"].time);
+            float[] ghost = Saver.loadGhostFromFile()["LevelFirst"];
+            Assert.InRange(ghost[ghost.Length - 4], 75f, 80f);
+            s.run("press Return", "wait 1");
+            Assert.Equal(1, Globals.cLevel);
+            Assert.Contains("Target0: 0:12.00", s.screen());
+        }
+    }
+
+    [Fact]
+    public void nextRunShowsSavedGhostAndTopRowTogglesOtherPlayersGhost()
+    {
+        using (Server server = new Server())
+        using (Session s = new Session(server.url))
+        {
+            s.run("wait 6");
+            string me = Sender.uid, other = null;
+            Sender.newUser((r, e) => other = r);
+            s.run("wait 1");
+            Sender.uid = other;
+            Sender.sendResult("LevelFirst", 400f, 1, string.Join(",", Enumerable.Range(0, 600).Select(i => "3,0.5," + i + ",0,0,0")), (r, e) => { });
+            Sender.uid = me;
+            s.run(toLevelOne.Skip(1).ToArray());
+            s.run("hold UpArrow 600", "wait 3", "press R", "wait 3", "click GhostBtn", "wait 1", "hold UpArrow 200");
+            Ghost loaded = Globals.playerCar.ghostLoaded, own = Globals.playerCar.ghost;
+            Assert.True(own.gameObject.activeSelf);
+            Assert.InRange(car.position.z - own.transform.position.z, 0f, 0.5f);
+            Assert.True(loaded.gameObject.activeSelf);
+            Assert.Equal(3f, loaded.transform.position.x);
+            Assert.InRange(loaded.transform.position.z, 150f, 200f);
+            s.run("press R", "wait 3", "click GhostBtn", "hold UpArrow 60");
+            Assert.False(loaded.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void escapePausesAndResumesRRestartsFallInWaterRestartsAndBackspaceExitsToMenu()
+    {
+        using (Session s = new Session())
+        {
+            s.run(toLevelOne);
+            s.run("hold UpArrow 60", "press Escape");
+            float z = car.position.z;
+            s.run("hold UpArrow 60");
+            Assert.Contains("PauseWindow", s.screen());
+            Assert.Equal(z, car.position.z);
+            s.run("press Escape", "hold UpArrow 60");
+            Assert.DoesNotContain("PauseWindow", s.screen());
+            Assert.True(car.position.z > z);
+            s.run("press R", "wait 1");
+            Assert.Equal(0f, car.position.z, 3);
+            s.run("hold UpArrow 60");
+            moveCar(-10f, car.position.z);
+            s.run("wait 1");
+            Assert.Equal(new Vector3(0f, 0.5f, 0f), car.position);
+            s.run("press Escape", "press Backspace", "wait 1");
+            Assert.StartsWith("screens: LevelsGrid", s.screen());
+        }
+    }
+
+    [Fact]
+    public void threeStarFinishFromSeatCameraGivesGoldWheelAndCup()
+    {
+        using (Session s = new Session())
+        {
+            s.run(toLevelOne);
+            s.run("press C", "hold UpArrow 600", "wait 1");
+            Assert.Equal("seat", Globals.playerCam);
+            Assert.Contains("title: GOLD WHEEL!", s.screen());
+            Assert.Equal(1, Globals.totalCups);
+            Assert.True(Saver.loadUserFromFile().results["LevelFirst"].pit);
+        }
+    }
+
+    [Fact]
+    public void finishCountsOnlyAfterEveryCheckpointOnce()
+    {
+        using (Session s = new Session())
+        {
+            s.run(toLevelOne);
+            s.run("hold UpArrow 60");
+            moveCar(0.5f, 75f);
+            s.run("hold UpArrow 120");
+            Assert.DoesNotContain("WinWindow", s.screen());
+            s.run("press R", "wait 1", "hold UpArrow 60");
+            foreach (float z in new[] { 23.3f, 20f, 23.3f, 75f })
+            {
+                moveCar(0.5f, z);
+                s.run("hold UpArrow 2");
+            }
+            s.run("hold UpArrow 120");
+            Assert.DoesNotContain("WinWindow", s.screen());
+            s.run("press R", "wait 1", "hold UpArrow 600", "wait 1");
+            Assert.Contains("WinWindow", s.screen());
+        }
+    }
+}
