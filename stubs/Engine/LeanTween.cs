@@ -223,7 +223,7 @@ public static class LeanTween
         tweens.RemoveAll(d => d.done);
     }
 
-    static float ease(LeanTweenType type, float t)
+    internal static float ease(LeanTweenType type, float t)
     {
         switch (type)
         {

@@ -16,11 +16,13 @@ namespace UnityEngine
         }
     }
 
-    // Starts on construction: GET without a form, POST form-urlencoded with one; `yield return www;` waits until it ends.
+    // Starts on construction: GET without a form, POST form-urlencoded with one; `yield return www;` waits one frame, then until it ends.
     public class WWW : CustomYieldInstruction
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+        private readonly Task request;
         private volatile bool done;
+        private bool polled;
         private string result = string.Empty;
         private string failure;
 
@@ -28,7 +30,7 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            Task.Run(async () =>
+            request = Task.Run(async () =>
             {
                 try
                 {
@@ -53,6 +55,15 @@ namespace UnityEngine
         // Null on success; a message when the connection failed or the server answered a non-2xx status.
         public string error { get { return done ? failure : null; } }
 
-        public override bool keepWaiting { get { return !done; } }
+        // The answer is taken in the frame after the request, as the host's simulated clock does not wait for the network.
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (!polled) { polled = true; return true; }
+                request.Wait();
+                return false;
+            }
+        }
     }
 }

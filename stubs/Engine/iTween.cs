@@ -145,14 +145,8 @@ public static class iTween
             case EaseType.easeOutSine: return MathF.Sin(t * MathF.PI / 2f);
             case EaseType.easeInOutSine: return (1f - MathF.Cos(t * MathF.PI)) / 2f;
             case EaseType.easeOutExpo: return t >= 1f ? 1f : 1f - MathF.Pow(2f, -10f * t);
-            case EaseType.easeOutBounce:
-                const float n = 7.5625f, w = 2.75f;
-                if (t < 1f / w) return n * t * t;
-                if (t < 2f / w) { t -= 1.5f / w; return n * t * t + 0.75f; }
-                if (t < 2.5f / w) { t -= 2.25f / w; return n * t * t + 0.9375f; }
-                t -= 2.625f / w; return n * t * t + 0.984375f;
-            case EaseType.easeOutElastic:
-                return t <= 0f || t >= 1f ? t : MathF.Pow(2f, -10f * t) * MathF.Sin((t * 10f - 0.75f) * 2f * MathF.PI / 3f) + 1f;
+            case EaseType.easeOutBounce: return LeanTween.ease(LeanTweenType.easeOutBounce, t);
+            case EaseType.easeOutElastic: return LeanTween.ease(LeanTweenType.easeOutElastic, t);
             default: return t;
         }
     }
