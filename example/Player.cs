@@ -109,7 +109,7 @@ public class Player
         Gui3D gui = UnityEngine.Object.FindObjectOfType<Gui3D>();
         GameObject[] menu = gui == null ? new GameObject[0] : new[] {
             gui.welcome.gameObject, gui.chapters.gameObject, gui.levelsGrid.gameObject, gui.settingsMenu, gui.garage.gameObject, gui.levelsGridIsle.gameObject };
-        int current = gui == null || gui.inGameUI.activeSelf ? -1 : (int)typeof(Gui3D).GetField("currentScreen", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
+        int current = gui == null || gui.inGameUI.activeSelf || Gui3D.comicMode ? -1 : (int)typeof(Gui3D).GetField("currentScreen", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gui);
         Func<Component, bool> shown = c => !menu.Where((m, i) => i != current).Any(m => c.transform == m.transform || isUnder(c.transform, m.transform));
         StringWriter s = new StringWriter();
         MonoBehaviour[] live = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>();

@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 port=${LEADERBOARD_PORT:-5080}
-dotnet build Game.sln -v q -nologo >&2
+dotnet build Game.sln -v q -nologo "-clp:NoSummary;ErrorsOnly" >&2
 dotnet stubs/Server/bin/Debug/net10.0/Server.dll "$port" >/dev/null &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
