@@ -90,18 +90,35 @@ public static class LeanTween
 
     public static LTDescr move(GameObject gameObject, Vector3 to, float time)
     {
-        LTDescr d = add(gameObject, time);
         Transform t = gameObject.transform;
-        Vector3 from = Vector3.zero;
-        d.begin = () => from = t.position;
-        d.apply = r => t.position = Vector3.LerpUnclamped(from, to, r);
-        return d;
+        return lerp(gameObject, time, () => t.position, v => t.position = v, to);
     }
     public static LTDescr moveLocalX(GameObject gameObject, float to, float time) { return local(gameObject, to, time, 0, false); }
     public static LTDescr moveLocalY(GameObject gameObject, float to, float time) { return local(gameObject, to, time, 1, false); }
     public static LTDescr moveLocalZ(GameObject gameObject, float to, float time) { return local(gameObject, to, time, 2, false); }
     public static LTDescr scaleX(GameObject gameObject, float to, float time) { return local(gameObject, to, time, 0, true); }
     public static LTDescr scaleZ(GameObject gameObject, float to, float time) { return local(gameObject, to, time, 2, true); }
+    public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
+    {
+        Transform t = gameObject.transform;
+        return lerp(gameObject, time, () => t.localScale, v => t.localScale = v, to);
+    }
+    /// <summary>Turns the local Euler angles straight from their current values to the given ones.</summary>
+    public static LTDescr rotateLocal(GameObject gameObject, Vector3 to, float time)
+    {
+        Transform t = gameObject.transform;
+        return lerp(gameObject, time, () => t.localEulerAngles, v => t.localEulerAngles = v, to);
+    }
+
+    /// <summary>Tweens a vector from the value it holds when the tween starts.</summary>
+    static LTDescr lerp(GameObject gameObject, float time, Func<Vector3> get, Action<Vector3> set, Vector3 to)
+    {
+        LTDescr d = add(gameObject, time);
+        Vector3 from = Vector3.zero;
+        d.begin = () => from = get();
+        d.apply = r => set(Vector3.LerpUnclamped(from, to, r));
+        return d;
+    }
 
     /// <summary>Tweens one axis of localPosition, or of localScale.</summary>
     static LTDescr local(GameObject gameObject, float to, float time, int axis, bool scale)
@@ -109,39 +126,13 @@ public static class LeanTween
         LTDescr d = add(gameObject, time);
         Transform t = gameObject.transform;
         float from = 0f;
-        d.begin = () =>
-        {
-            Vector3 v = scale ? t.localScale : t.localPosition;
-            from = axis == 0 ? v.x : axis == 1 ? v.y : v.z;
-        };
+        d.begin = () => from = (scale ? t.localScale : t.localPosition)[axis];
         d.apply = r =>
         {
             Vector3 v = scale ? t.localScale : t.localPosition;
-            float f = from + (to - from) * r;
-            if (axis == 0) v.x = f; else if (axis == 1) v.y = f; else v.z = f;
+            v[axis] = from + (to - from) * r;
             if (scale) t.localScale = v; else t.localPosition = v;
         };
-        return d;
-    }
-
-    public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
-    {
-        LTDescr d = add(gameObject, time);
-        Transform t = gameObject.transform;
-        Vector3 from = Vector3.one;
-        d.begin = () => from = t.localScale;
-        d.apply = r => t.localScale = Vector3.LerpUnclamped(from, to, r);
-        return d;
-    }
-
-    /// <summary>Turns the local Euler angles straight from their current values to the given ones.</summary>
-    public static LTDescr rotateLocal(GameObject gameObject, Vector3 to, float time)
-    {
-        LTDescr d = add(gameObject, time);
-        Transform t = gameObject.transform;
-        Vector3 from = Vector3.zero;
-        d.begin = () => from = t.localEulerAngles;
-        d.apply = r => t.localEulerAngles = Vector3.LerpUnclamped(from, to, r);
         return d;
     }
 
