@@ -7,7 +7,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -16,9 +15,7 @@ namespace UnityEngine
         readonly int id = ++lastId;
         string _name = "";
         public virtual string name { get { return _name; } set { _name = value; } }
-        public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
         public override int GetHashCode() { return id; }
@@ -33,12 +30,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if ((object)obj != null) Host.scheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if ((object)obj != null) Host.destroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-        }
 
         public static Object Instantiate(Object original) { return Cloner.clone(original, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.clone(original, null); }
@@ -63,7 +54,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool self = true, isAsset, keepOnLoad;
+        internal bool self = true, isAsset;
         string _tag = "Untagged";
         public int layer { get; set; }
 
@@ -158,10 +149,6 @@ namespace UnityEngine
         {
             return Host.allObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            return Host.allObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        }
     }
 
     public class Component : Object
@@ -206,10 +193,7 @@ namespace UnityEngine
         internal int seq;
         internal readonly List<Host.Routine> routines = new List<Host.Routine>();
 
-        public bool useGUILayout { get; set; }
-
-        public void Invoke(string methodName, float time) { Host.invoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.invoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Host.invoke(this, methodName, time); }
         public void CancelInvoke() { Host.cancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Host.cancelInvoke(this, methodName); }
         public bool IsInvoking(string methodName) { return Host.isInvoking(this, methodName); }
@@ -230,8 +214,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { routines.RemoveAll(r => r.handle == routine); }
         public void StopCoroutine(IEnumerator routine) { routines.RemoveAll(r => r.stack.Contains(routine)); }
         public void StopAllCoroutines() { routines.Clear(); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -241,8 +223,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -254,13 +234,8 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute

@@ -17,7 +17,7 @@ namespace UnityEngine
             public object waitFor;
             public Coroutine handle;
         }
-        class Call { public MonoBehaviour owner; public string name; public float at, repeat; }
+        class Call { public MonoBehaviour owner; public string name; public float at; }
 
         static List<GameObject> objects = new List<GameObject>();
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -58,16 +58,17 @@ namespace UnityEngine
             Time.reset();
             Input.reset();
             Physics.inside.Clear();
+            Random.reset();
             Application.persistentDataPath = dataPath;
             PlayerPrefs.load();
         }
 
-        /// <summary>Loads a registered scene: objects not kept on load go, the builder makes the new ones, then they wake.</summary>
+        /// <summary>Loads a registered scene: the objects of the last one go, the builder makes the new ones, then they wake.</summary>
         public static void loadScene(int index)
         {
             pendingScene = -1;
             foreach (GameObject g in objects.ToArray())
-                if (g.transform.parent == null && !g.keepOnLoad && !g.isAsset) destroyNow(g);
+                if (g.transform.parent == null && !g.isAsset) destroyNow(g);
             int first = objects.Count;
             loading = true;
             try { scenes[index](); }
@@ -98,7 +99,7 @@ namespace UnityEngine
             foreach (Call c in calls.Where(c => c.at <= Time.time).OrderBy(c => c.at).ToArray())
             {
                 if (!calls.Contains(c)) continue;
-                if (c.repeat > 0f) c.at += c.repeat; else calls.Remove(c);
+                calls.Remove(c);
                 if (c.owner) call(c.owner, c.name, null);
             }
             foreach (MonoBehaviour mb in live().Where(m => m.routines.Count > 0).ToArray())
@@ -209,9 +210,9 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
-        internal static void invoke(MonoBehaviour mb, string name, float time, float repeat)
+        internal static void invoke(MonoBehaviour mb, string name, float time)
         {
-            calls.Add(new Call { owner = mb, name = name, at = Time.time + time, repeat = repeat });
+            calls.Add(new Call { owner = mb, name = name, at = Time.time + time });
         }
         internal static void cancelInvoke(MonoBehaviour mb, string name)
         {
@@ -254,7 +255,6 @@ namespace UnityEngine
         internal AsyncOperation(int scene) { this.scene = scene; }
         public bool isDone { get { return Host.loadedScene == scene; } }
         public float progress { get { return isDone ? 1f : 0.9f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
 

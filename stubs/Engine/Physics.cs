@@ -11,7 +11,6 @@ namespace UnityEngine
         FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
         FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126,
     }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     public class Rigidbody : Component
     {
@@ -52,7 +51,6 @@ namespace UnityEngine
         }
     }
     public class BoxCollider : Collider { }
-    public class MeshCollider : Collider { }
 
     public class WheelCollider : Collider
     {
