@@ -14,6 +14,8 @@ public static class MainScene
 {
     static readonly string[] modNames = { "Mod_Stock", "Mod_Rally", "Mod_Shakotan", "Mod_Sport" };
     static List<GameObject> roots = new List<GameObject>();
+    /// <summary>The layer of the in-game windows' boxes, which Gui3D casts for with castMask.</summary>
+    const int boxLayer = 5;
 
     /// <summary>Levels run along +z from "Start" (z 0) to "Finish" (z 80); checkpoints, leaves and time markers lie between.</summary>
     public static void build(string serverUrl)
@@ -131,10 +133,15 @@ public static class MainScene
         welcome.btns = new[] { "PlayBtn", "SettingsBtn", "ExitBtn" }.Select(n => button(n, welcome.transform)).ToArray();
         GameObject chaptersGo = go("Chapters3D", menu);
         Chapter3DItem[] chapterItems = kids<Chapter3DItem>("Chapter", 4, chaptersGo.transform);
+        for (int i = 0; i < 4; i++) collide(chapterItems[i].gameObject, 0).tag = "GuiSelectChapter";
         for (int i = 0; i < 4; i++) chapterItems[i].ind = i;
         LevelsGrid3D grid = grid3D("LevelsGrid", menu, 0), isle = grid3D("LevelsGridIsle", menu, 1);
-        WindowSettings options = settings("Options", menu), pause = settings("PauseWindow", gui.transform);
-        pause.gameObject.AddComponent<PauseWindow3D>().btns = new[] { "ResumeBox", "RestartBox", "ToMenuBox" }.Select(n => go(n, pause.transform)).ToArray();
+        WindowSettings options = settings("Options", menu, 0), pause = settings("PauseWindow", gui.transform, boxLayer);
+        // The options stand where the menu's camera looks on the settings screen, their slider's units at the 3D canvas' scale.
+        options.transform.localPosition = new Vector3(5f, 18f, -30f);
+        options.transform.localEulerAngles = new Vector3(10f, 270f, 0f);
+        options.transform.localScale = Vector3.one * 0.02f;
+        pause.gameObject.AddComponent<PauseWindow3D>().btns = new[] { "ResumeBox", "RestartBox", "ToMenuBox" }.Select(n => collide(go(n, pause.transform), boxLayer)).ToArray();
         pause.gameObject.SetActive(false);
         WindowSettings confirm = add<WindowSettings>("ExitConfirm", menu);
         label(confirm.transform, "Title", "exit the game?");
@@ -153,7 +160,7 @@ public static class MainScene
         win.gameObject.AddComponent<AudioSource>();
         win.stars = kids<MeshRenderer>("Star", 4, win.transform);
         win.starsPS = kids<ParticleSystem>("StarBurst", 4, win.transform);
-        win.btns = new[] { "ToMenuBox", "RestartBox", "NextBox" }.Select(n => add<MeshRenderer>(n, win.transform)).ToArray();
+        win.btns = new[] { "ToMenuBox", "RestartBox", "NextBox" }.Select(n => collide(add<MeshRenderer>(n, win.transform).gameObject, boxLayer).GetComponent<MeshRenderer>()).ToArray();
 
         // The in-game UI: hints, the leaderboard with its row prefab, the controls window, the touch wheel.
         InGameUI igu = ui("InGameUI", gui.transform).AddComponent<InGameUI>();
@@ -195,6 +202,10 @@ public static class MainScene
         g3.garageBtn = garageBtn.gameObject; g3.isleBtn = isleBtn.gameObject;
         g3.levelsGrid = grid; g3.levelsGridIsle = isle; g3.welcome = welcome; g3.cam = guiCam;
         g3.arrows = gos("Arrow", 4, menu).Select(a => a.transform).ToArray();
+        foreach (Transform a in g3.arrows.Skip(1)) collide(go("Back", a), 0);
+        g3.links = go("Links", menu);
+        collide(go("Gear", g3.links.transform), 0);
+        g3.castMask = 1 << boxLayer;
         g3.gui3D = menu.gameObject; g3.settingsMenu = options.gameObject; g3.pauseMenu = pause.gameObject;
         g3.winBox = win.gameObject; g3.confirmBox = confirm.gameObject;
         g3.garage = garage; g3.comic = story; g3.logoScreen = logo.gameObject; g3.unlockHint = hint;
@@ -224,6 +235,7 @@ public static class MainScene
         scene.finish = finish.transform; scene.carUserControl = cuc; scene.panelWheels = panel;
         scene.dolphiTrigger = dolphi; scene.birdTrigger = bird;
 
+        foreach (PB3DHandle h in gui.GetComponentsInChildren<PB3DHandle>(true)) h.cam = guiCam;
         foreach (GameObject r in roots) SceneFiller.fill(r);
     }
 
@@ -249,6 +261,7 @@ public static class MainScene
         ComicContent c = add<ComicContent>(name, null);
         c.type = type; c.cam = cam;
         c.front = add<MeshRenderer>("Front", c.transform).gameObject;
+        collide(go("Skip", c.transform), 0);
         c.frames = kids<ComicFrame>("Frame", frames, c.transform);
         return c;
     }
@@ -257,19 +270,23 @@ public static class MainScene
     {
         LevelsGrid3D g = add<LevelsGrid3D>(name, parent);
         g.mode = mode;
-        GameObject item = tagged("LevelItem3D", "GuiSelectItem", null);
+        GameObject item = collide(tagged("LevelItem3D", "GuiSelectItem", null), 0);
         item.AddComponent<LevelItem3D>().stars = kids<MeshRenderer>("Star", 3, item.transform);
         g.levelItem = prefab(item);
-        g.li3DSel = add<LevelItem3DSelected>("LevelItem3DSelected", g.transform);
-        g.li3DSel.stars = kids<MeshRenderer>("Star", 3, g.li3DSel.transform);
+        g.li3DSel = collide(tagged("LevelItem3DSelected", "GuiSelectItem", g.transform), 0).AddComponent<LevelItem3DSelected>();
+        g.li3DSel.stars = new[] { 1, 2, 3 }.Select(i => collide(add<MeshRenderer>("Star3D " + i, g.li3DSel.transform).gameObject, 0).GetComponent<MeshRenderer>()).ToArray();
+        g.li3DSel.wheel = collide(go("Wheel", g.li3DSel.transform), 0);
+        g.arrowLeft = collide(go("ArrowLeft", g.transform), 0);
+        g.arrowRight = collide(go("ArrowRight", g.transform), 0);
         g.lines = gos("Line", 3, g.transform);
         return g;
     }
 
     /// <summary>A two-page options window: its rows carry the Settings names; a row with no control turns the page.</summary>
-    static WindowSettings settings(string name, Transform parent)
+    static WindowSettings settings(string name, Transform parent, int layer)
     {
         WindowSettings w = add<WindowSettings>(name, parent);
+        collide(go("NextPageBtn", w.transform), layer);
         w.pages = new[] {
             page(w.transform, "Page1", ("Sounds", typeof(PB3D), "sounds"), ("Music", typeof(PB3D), "music"), ("Ghost", typeof(Checkboxy), "ghost"),
                 ("Sensitivity", typeof(PB3D), "sensitivity"), ("Analog", typeof(Checkboxy), "analog"), ("More", null, null)),
@@ -292,8 +309,10 @@ public static class MainScene
             GameObject c = go("Control", si.transform);
             if (r.control == typeof(Checkboxy)) go("Check", c.transform);
             if (r.control == typeof(StrSelector)) label(c.transform, "Value", "");
+            if (r.control == typeof(StrSelector)) foreach (string arrow in new[] { "Left", "Right" }) collide(go(arrow, c.transform), 0).AddComponent<SelectorArrow>();
             Component k = c.AddComponent(r.control);
-            if (k is PB3D bar) bar.handler = (bar.handlerScript = add<PB3DHandle>("Handle", c.transform)).transform;
+            if (k is PB3D bar) bar.handler = collide((bar.handlerScript = add<PB3DHandle>("Handle", c.transform)).gameObject, 0).transform;
+            else if (!(k is StrSelector)) collide(c, 0);
             if (k is SimpleMenuItem smi) smi.action = r.prop; else set(k, "propertyName", r.prop);
             return si;
         }).ToArray();
@@ -302,7 +321,7 @@ public static class MainScene
 
     static Welcome3DItem button(string name, Transform parent)
     {
-        Welcome3DItem b = tagged(name, "Button3D", parent).AddComponent<Welcome3DItem>();
+        Welcome3DItem b = collide(tagged(name, "Button3D", parent), 0).AddComponent<Welcome3DItem>();
         add<MeshRenderer>("Box", b.transform);
         label(b.transform, "Label", name);
         return b;
@@ -310,7 +329,7 @@ public static class MainScene
 
     static GameObject swatch<T>(string name) where T : Component
     {
-        GameObject s = go(name, null);
+        GameObject s = collide(go(name, null), 0);
         s.AddComponent<T>();
         add<MeshRenderer>("Box", s.transform);
         return s;
@@ -330,6 +349,8 @@ public static class MainScene
         return g;
     }
 
+    /// <summary>A collider for the pointer to find (the engine's mouse picks by colliders), on a layer.</summary>
+    static GameObject collide(GameObject g, int layer) { g.AddComponent<BoxCollider>(); g.layer = layer; return g; }
     static GameObject at(GameObject g, float z) { g.transform.localPosition = new Vector3(0f, 0.5f, z); return g; }
     static void label(Transform parent, string name, string text) { add<TextMesh>(name, parent).text = text; }
     static Material mat(string name) { return new Material((Shader)null) { name = name }; }

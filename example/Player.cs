@@ -15,6 +15,7 @@ public class Player
         "WinWindow3D", "InGameUI", "Top", "ComicContent", "Welcome", "LevelSelectScreen", "LevelPanel", "Credits", "PauseMenu", "WinWindow",
     };
     readonly TextWriter output;
+    GameObject pointed;
 
     Player(TextWriter output) { this.output = output; }
 
@@ -64,6 +65,7 @@ public class Player
             case "frames": Host.frames(int.Parse(w[1])); break;
             case "mouse": Input.hostMouse(new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0f)); break;
             case "click": click(string.Join(" ", w.Skip(1))); break;
+            case "point": point(string.Join(" ", w.Skip(1))); break;
             case "screen": output.Write(screen()); break;
             case "quit": Application.Quit(); break;
             default: output.WriteLine("unknown command: " + w[0]); break;
@@ -79,18 +81,54 @@ public class Player
         Input.hostKey(k, false);
     }
 
-    /// <summary>The event system's part: a click on the active UI object of that name.</summary>
+    /// <summary>The event system's part: a click on the active UI object of that name; on any other object the mouse's
+    /// part: the pointer goes over it, Mouse0 goes down for a frame and up in the next.</summary>
     void click(string name)
     {
-        GameObject go = GameObject.Find(name);
+        GameObject go = find(name);
         if (go == null) { output.WriteLine("nothing to click: " + name); return; }
         Toggle t = go.GetComponent<Toggle>();
         Button b = go.GetComponent<Button>();
+        if (t == null && b == null)
+        {
+            point(name);
+            hold(KeyCode.Mouse0, 1);
+            Host.frame();
+            return;
+        }
         if (t != null) t.isOn = !t.isOn;
-        else if (b != null && b.interactable) b.onClick.Invoke();
-        else if (b != null) output.WriteLine("not interactable: " + name);
-        else output.WriteLine("not clickable: " + name);
+        else if (b.interactable) b.onClick.Invoke();
+        else output.WriteLine("not interactable: " + name);
         Host.frame();
+    }
+
+    /// <summary>The renderer's part: the active object of that name (or path, as Parent/Child) is under the pointer, then a frame runs.</summary>
+    void point(string name)
+    {
+        GameObject go = find(name);
+        if (go == null) output.WriteLine("nothing to point at: " + name);
+        Input.hostPointer(pointed = go);
+        Host.frame();
+    }
+
+    /// <summary>The active object of that name or path (Parent/Child): a UI control (the UI lies over the 3D scene), else one with a collider;
+    /// NAME#N is the N-th of the objects of that name, such as the clones of a prefab.</summary>
+    static GameObject find(string path)
+    {
+        string[] nth = path.Split('#');
+        if (nth.Length > 1) return findAll(nth[0]).ElementAtOrDefault(int.Parse(nth[1]) - 1);
+        GameObject[] all = findAll(path);
+        return all.FirstOrDefault(g => g.GetComponent<Selectable>() != null) ?? all.FirstOrDefault(g => g.GetComponent<Collider>() != null) ?? all.FirstOrDefault();
+    }
+
+    static GameObject[] findAll(string path)
+    {
+        string[] names = path.Split('/');
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t =>
+        {
+            for (int i = names.Length - 1; i >= 0; i--, t = t.parent) if (t == null || t.name != names[i]) return false;
+            return true;
+        }).Select(t => t.gameObject).ToArray();
     }
 
     /// <summary>Switches on an object that the scene holds switched off, with the parents that hide it.</summary>
@@ -102,7 +140,7 @@ public class Player
         Host.frame();
     }
 
-    /// <summary>Which screens are up, then their texts. Of the 3D menu's screens, which all stay active while the
+    /// <summary>Which screens are up, then their texts, then how the object under the pointer looks. Of the 3D menu's screens, which all stay active while the
     /// camera moves between them, only the one the menu shows counts.</summary>
     public string screen()
     {
@@ -118,6 +156,8 @@ public class Player
             s.WriteLine("  " + t.name + ": " + t.text);
         foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => !string.IsNullOrEmpty(t.text) && shown(t)))
             s.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
+        Renderer look = pointed != null && pointed.activeInHierarchy ? pointed.GetComponentInChildren<Renderer>() : null;
+        if (look != null) s.WriteLine("  pointer on " + pointed.name + ": " + look.sharedMaterial.name);
         return s.ToString();
     }
 

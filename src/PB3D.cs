@@ -48,6 +48,7 @@ public class PB3D : MonoBehaviour
 	public void updateValue()
 	{
 		this.value = Settings.getValue(this.propertyName);
+		this.prevValue = this.value;
 		this.moveHandleToValue();
 	}
 

@@ -23,7 +23,7 @@ public class ProgressTests
         foreach (string k in names) s.run("press " + k, "frames 1");
     }
 
-    static void seed(Session s, params string[] collected)
+    internal static void seed(Session s, params string[] collected)
     {
         s.run("wait 6");
         PlayerData pd = new PlayerData();

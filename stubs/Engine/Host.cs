@@ -83,7 +83,7 @@ namespace UnityEngine
             return new AsyncOperation(index);
         }
 
-        /// <summary>One frame of one fixed step: FixedUpdate and physics while time runs, then Update, invokes, coroutines, tweens, LateUpdate.</summary>
+        /// <summary>One frame of one fixed step: FixedUpdate and physics while time runs, then mouse messages, Update, invokes, coroutines, tweens, LateUpdate.</summary>
         public static void frame()
         {
             if (pendingScene >= 0) loadScene(pendingScene);
@@ -95,6 +95,7 @@ namespace UnityEngine
                 each("FixedUpdate");
                 Physics.step(Time.fixedDeltaTime * Time.timeScale);
             }
+            Input.sendMouseEvents();
             each("Update");
             foreach (Call c in calls.Where(c => c.at <= Time.time).OrderBy(c => c.at).ToArray())
             {

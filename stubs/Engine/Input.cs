@@ -1,4 +1,4 @@
-// Stand-in for the engine's Input: keys, named buttons and axes from the project's input settings, mouse and joysticks, all fed by the host.
+// Stand-in for the engine's Input: keys, named buttons and axes from the project's input settings, mouse and joysticks, all fed by the host, and the mouse messages to the collider under the pointer.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,6 +29,8 @@ namespace UnityEngine
         static string[] joysticks = new string[0];
         static Dictionary<(int, int), float> joyAxes = new Dictionary<(int, int), float>();
         static Vector3 mouse, lastMouse;
+        internal static GameObject pointed;
+        static GameObject over, pressed;
 
         static Axis parse(string spec)
         {
@@ -63,13 +65,32 @@ namespace UnityEngine
             if (!pressed && held.Remove(key)) up.Add(key);
         }
         public static void hostMouse(Vector3 position) { mouse = position; }
+        /// <summary>The object under the pointer, as the renderer's geometry would find it.</summary>
+        public static void hostPointer(GameObject under) { pointed = under; }
         public static void hostJoysticks(params string[] names) { joysticks = names; }
         public static void hostJoyAxis(int joystick, int axis, float value) { joyAxes[(joystick, axis)] = value; }
+        /// <summary>The engine's mouse messages to the scripts on the collider under the pointer: enter and exit as it changes,
+        /// down when Mouse0 goes down over it, drag while held, up to that same object on release.</summary>
+        internal static void sendMouseEvents()
+        {
+            GameObject now = Physics.Raycast(new Ray(), out RaycastHit hit) ? hit.collider.gameObject : null;
+            if (now != over)
+            {
+                if (over) over.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+                if (now) now.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+                over = now;
+            }
+            if (GetMouseButtonDown(0)) pressed = now;
+            if (!pressed) return;
+            pressed.SendMessage(GetMouseButtonDown(0) ? "OnMouseDown" : GetMouseButton(0) ? "OnMouseDrag" : "OnMouseUp", SendMessageOptions.DontRequireReceiver);
+            if (!GetMouseButton(0)) pressed = null;
+        }
         internal static void endFrame() { down.Clear(); up.Clear(); lastMouse = mouse; }
         internal static void reset()
         {
             held.Clear(); down.Clear(); up.Clear(); joyAxes.Clear();
             joysticks = new string[0]; mouse = lastMouse = Vector3.zero;
+            pointed = over = pressed = null;
         }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }

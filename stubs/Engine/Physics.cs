@@ -1,4 +1,4 @@
-// Stand-in for the engine's physics, plain: bodies move by their velocity, wheels push and turn them, box triggers send OnTriggerEnter/Exit.
+// Stand-in for the engine's physics, plain: bodies move by their velocity, wheels push and turn them, box triggers send OnTriggerEnter/Exit, rays hit the collider the host says is under the pointer.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -95,9 +95,16 @@ namespace UnityEngine
         internal static readonly HashSet<(Collider, Rigidbody)> inside = new HashSet<(Collider, Rigidbody)>();
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
-        /// <summary>The scene has no meshes to hit, so a ray hits nothing.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { return Raycast(ray, out hit); }
+        /// <summary>The renderer's geometry is not rebuilt: a ray hits the object that the host says is under the pointer,
+        /// when it is active and has an enabled collider on a layer in the mask; else it misses.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity, ~0); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
+        {
+            GameObject g = Input.pointed;
+            Collider c = g != null && g.activeInHierarchy && (layerMask & 1 << g.layer) != 0 ? g.GetComponents<Collider>().FirstOrDefault(x => x.enabled) : null;
+            hit = new RaycastHit { collider = c, point = c != null ? c.transform.position : Vector3.zero };
+            return c != null;
+        }
 
         internal static void step(float dt)
         {
