@@ -1,5 +1,7 @@
-// Stand-in for the game's leaderboard server: players, best times and ghosts kept in memory, served on 127.0.0.1.
-// Start: dotnet run --project stubs/Server [port] [key]   (or LEADERBOARD_PORT / LEADERBOARD_KEY; defaults 5080 and the game's key)
+// Stand-in for the game's leaderboard server: players, best times and ghosts kept in memory (and in a file when given one),
+// served on 127.0.0.1.
+// Start: dotnet run --project stubs/Server [port] [key] [file]   (or LEADERBOARD_PORT / LEADERBOARD_KEY / LEADERBOARD_FILE;
+// defaults 5080, the game's key and no file)
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -19,17 +21,26 @@ class Best
     public string ghost;
 }
 
+/// <summary>What the server keeps, as its file holds it.</summary>
+class Kept
+{
+    public HashSet<string> players = new HashSet<string>();
+    // uid -> level -> best result
+    public Dictionary<string, Dictionary<string, Best>> results = new Dictionary<string, Dictionary<string, Best>>();
+}
+
 static class Program
 {
-    static readonly HashSet<string> players = new HashSet<string>();
-    // uid -> level -> best result
-    static readonly Dictionary<string, Dictionary<string, Best>> results = new Dictionary<string, Dictionary<string, Best>>();
-    static string key;
+    static Kept kept = new Kept();
+    static readonly JsonSerializerOptions fields = new JsonSerializerOptions { IncludeFields = true };
+    static string key, file;
 
     static void Main(string[] args)
     {
         string port = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("LEADERBOARD_PORT") ?? "5080";
         key = args.Length > 1 ? args[1] : Environment.GetEnvironmentVariable("LEADERBOARD_KEY") ?? "YOUR_SECRET_KEY";
+        file = args.Length > 2 ? args[2] : Environment.GetEnvironmentVariable("LEADERBOARD_FILE");
+        if (file != null && File.Exists(file)) kept = JsonSerializer.Deserialize<Kept>(File.ReadAllText(file), fields);
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
@@ -64,21 +75,22 @@ static class Program
         {
             case "/newUser":
                 string id = Guid.NewGuid().ToString("N").Substring(0, 12);
-                players.Add(id);
+                kept.players.Add(id);
+                save();
                 return id;
             case "/rank":
-                List<string> ranked = results.Where(r => r.Value.Count > 0)
+                List<string> ranked = kept.results.Where(r => r.Value.Count > 0)
                     .OrderByDescending(r => r.Value.Count).ThenBy(r => r.Value.Values.Sum(b => b.time))
                     .Select(r => r.Key).ToList();
                 return (ranked.IndexOf(q["uid"] ?? "") + 1).ToString();
             case "/top":
-                var top = results.Where(r => r.Value.ContainsKey(q["level"] ?? ""))
+                var top = kept.results.Where(r => r.Value.ContainsKey(q["level"] ?? ""))
                     .Select(r => new { uid = r.Key, best = r.Value[q["level"]] })
                     .OrderBy(r => r.best.time).Take(10)
                     .Select(r => new { time = r.best.timeText, uid = r.uid });
                 return JsonSerializer.Serialize(new { top = top });
             case "/ghost":
-                if (results.TryGetValue(q["uid"] ?? "", out var levels) && levels.TryGetValue(q["level"] ?? "", out Best b))
+                if (kept.results.TryGetValue(q["uid"] ?? "", out var levels) && levels.TryGetValue(q["level"] ?? "", out Best b))
                     return b.ghost;
                 status = 404;
                 return "no ghost";
@@ -98,7 +110,7 @@ static class Program
             status = 400;
             return "missing or bad field";
         }
-        if (!players.Contains(uid))
+        if (!kept.players.Contains(uid))
         {
             status = 404;
             return "unknown player";
@@ -112,9 +124,16 @@ static class Program
                 return "bad signature";
             }
         }
-        if (!results.TryGetValue(uid, out var levels)) results[uid] = levels = new Dictionary<string, Best>();
+        if (!kept.results.TryGetValue(uid, out var levels)) kept.results[uid] = levels = new Dictionary<string, Best>();
         if (levels.TryGetValue(level, out Best old) && old.time <= t) return "kept";
         levels[level] = new Best { time = t, timeText = time, ghost = ghost };
+        save();
         return "saved";
+    }
+
+    /// <summary>Writes what is kept to the file, if the server was given one.</summary>
+    static void save()
+    {
+        if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(kept, fields));
     }
 }
