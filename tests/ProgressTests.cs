@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -33,18 +34,26 @@ public class ProgressTests
     }
 
     [Fact]
-    public void leaderboardShowsTopRowRankAndSurvivesServerDown()
+    public void leaderboardShowsTopRowRankKeptByServerAndSurvivesServerDown()
     {
-        using (Server server = new Server())
-        using (Session s = new Session(server.url))
+        string data = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N")), file = Path.Combine(data, "leaderboard.json");
+        using (Server server = new Server(file))
+        using (Session s = new Session(server.url, data))
         {
-            raceLevel1(s);
+            toLevel1(s);
+            s.run("hold UpArrow 60", "wait 1", "hold UpArrow 600", "wait 3");
             Assert.NotEqual("slow_user", Sender.uid);
             Assert.Matches(@"screens: WinWindow, InGameUI, Top\n(.*\n)*  ind: 1\.", s.screen());
             Assert.Contains(Top.topData.top, row => row.uid == Sender.uid);
-            s.restart();
+        }
+        using (Server server = new Server(file))
+        using (Session s = new Session(server.url, data))
+        {
             s.run("wait 6", "press Return", "wait 1");
             Assert.Contains("Rank: Global rank: 1", s.screen());
+            s.run("press Return", "wait 1", "press Return", "wait 1", "press Return", "wait 2", "hold UpArrow 600", "wait 3");
+            Assert.Contains("ind: 1.\n  time: 0:08.248", s.screen());
+            Assert.Contains(Top.topData.top, row => row.uid == Sender.uid);
         }
         using (Session s = new Session())
         {

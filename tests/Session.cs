@@ -38,20 +38,23 @@ public sealed class Session : IDisposable
     public void Dispose() { UnityEngine.Host.quit(); }
 }
 
-/// <summary>The leaderboard server stand-in, on 127.0.0.1 and a free port, for the tests that talk to it.</summary>
+/// <summary>The leaderboard server stand-in, on 127.0.0.1 and a free port, for the tests that talk to it; with a file, it keeps
+/// its players and results there.</summary>
 public sealed class Server : IDisposable
 {
     public readonly string url;
     readonly Process process;
 
-    public Server()
+    public Server(string file = null)
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         string dll = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "stubs", "Server", "bin", "Debug", "net10.0", "Server.dll");
-        process = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true });
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true };
+        start.Environment["LEADERBOARD_FILE"] = file;
+        process = Process.Start(start);
         process.StandardOutput.ReadLine();
         url = "http://127.0.0.1:" + port + "/";
     }
