@@ -7,7 +7,7 @@ using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>The player's devices: each command presses keys, waits, clicks a UI object or prints the screen.</summary>
+/// <summary>The player's devices: each command presses keys, moves a pad's axis, waits, clicks a UI object or prints the screen.</summary>
 public class Player
 {
     static readonly string[] screens = {
@@ -64,6 +64,8 @@ public class Player
             case "frames": Host.frames(int.Parse(w[1])); break;
             case "mouse": Input.hostMouse(new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0f)); break;
             case "click": click(string.Join(" ", w.Skip(1))); break;
+            case "pad": Input.hostJoysticks(Input.GetJoystickNames().Append(string.Join(" ", w.Skip(1))).ToArray()); break;
+            case "axis": Input.hostJoyAxis(int.Parse(w[1]), int.Parse(w[2]), float.Parse(w[3], CultureInfo.InvariantCulture)); break;
             case "screen": output.Write(screen()); break;
             case "quit": Application.Quit(); break;
             default: output.WriteLine("unknown command: " + w[0]); break;
