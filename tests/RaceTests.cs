@@ -80,6 +80,33 @@ public class RaceTests
         }
     }
 
+    /// <summary>Tilts the pad's stick axis (1 right, 2 down) fully and back, n times.</summary>
+    static void tilt(Session s, int axis, int n)
+    {
+        for (int i = 0; i < n; i++) s.run("axis 1 " + axis + " 1", "frames 1", "axis 1 " + axis + " 0", "frames 1");
+    }
+
+    [Fact]
+    public void padButtonsLeadToLevelOneItsTriggersDriveOverFinishAndItsStickSteers()
+    {
+        using (Session s = new Session())
+        {
+            s.run("pad Pad", "wait 6", "press JoystickButton3", "wait 1");
+            tilt(s, 2, 5);
+            tilt(s, 1, 1);
+            tilt(s, 2, 3);
+            tilt(s, 1, 1);
+            Assert.Contains("Value: < Triggers >", s.screen());
+            s.run("press JoystickButton1", "wait 1", "press JoystickButton0", "wait 1", "press JoystickButton0", "wait 1",
+                "press JoystickButton0", "wait 1", "press JoystickButton1", "wait 3");
+            Assert.StartsWith("screens: InGameUI", s.screen());
+            s.run("axis 1 3 -1", "wait 10");
+            Assert.Contains("title: AWESOME!", s.screen());
+            s.run("press JoystickButton2", "axis 1 1 1", "wait 2");
+            Assert.True(car.position.x > 1f);
+        }
+    }
+
     [Fact]
     public void escapePausesAndResumesRRestartsFallInWaterRestartsAndBackspaceExitsToMenu()
     {
