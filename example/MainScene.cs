@@ -223,6 +223,7 @@ public static class MainScene
         scene.extCamera = rig.transform; scene.waterSplash = splash; scene.collectable = leaf; scene.levelPacks = packs;
         scene.finish = finish.transform; scene.carUserControl = cuc; scene.panelWheels = panel;
         scene.dolphiTrigger = dolphi; scene.birdTrigger = bird;
+        scenery(scene, story, meshes, gui.transform);
 
         foreach (GameObject r in roots) SceneFiller.fill(r);
     }
@@ -314,6 +315,42 @@ public static class MainScene
         s.AddComponent<T>();
         add<MeshRenderer>("Box", s.transform);
         return s;
+    }
+
+    /// <summary>The scenery that moves by itself, under the environment that follows the camera; a sector number and the
+    /// road that leapfrogs under the car; the story comic's day and night clock; the car's brake light, suspensions and
+    /// mudguards; the frame-rate texts.</summary>
+    static void scenery(Scene scene, ComicContent story, GameObject[] wheels, Transform gui)
+    {
+        CarController cc = scene.carController;
+        Transform environ = scene.environ = go("Environ", null).transform;
+        AbstractCloud clouds = add<AbstractCloud>("Clouds", environ);
+        clouds.transform.localPosition = new Vector3(0f, 60f, 0f);
+        clouds.particle = prefab(add<ParticleSystem>("Cloud1", null).gameObject);
+        clouds.particle2 = prefab(add<ParticleSystem>("Cloud2", null).gameObject);
+        kids<WaterWave>("Wave", 3, environ);
+        MeshFilter water = add<MeshFilter>("WaterSurface", environ);
+        water.sharedMesh = new Mesh { name = "Water", vertices = new[] { new Vector3(-1f, -1f, 0.1f), new Vector3(1f, -1f, 0.1f), new Vector3(0f, 1f, 0.1f) } };
+        water.gameObject.AddComponent<MeshRenderer>();
+        water.gameObject.AddComponent<WaterSurface>();
+        water.gameObject.AddComponent<WaterTexSurface>();
+        add<TextMesh>("SectorNumber", null).gameObject.AddComponent<SectorNumber>().transform.position = new Vector3(10f, 1f, 40f);
+        InfinteRoad road = add<InfinteRoad>("InfiniteRoad", null);
+        road.target = cc.transform;
+        road.part1 = go("Road1", road.transform).transform; road.part2 = go("Road2", road.transform).transform;
+        road.part1.localScale = road.part2.localScale = new Vector3(1f, 1f, 20f);
+
+        ClockDayNight clock = story.clock = add<ClockDayNight>("Clock", story.transform);
+        clock.cz1 = add<CFrame1Z>("Bush1", clock.transform);
+        clock.cz2 = add<CFrame1Z>("Bush2", clock.transform);
+
+        BrakeLight brake = add<BrakeLight>("BrakeLight", cc.transform);
+        brake.car = cc;
+        kids<MeshRenderer>("Light", 2, brake.transform);
+        for (int i = 0; i < 4; i++) add<Suspension>("Suspension" + i, cc.transform).wheel = wheels[i];
+        for (int i = 0; i < 2; i++) add<Mudguard>("Mudguard" + i, cc.transform).carController = cc;
+        ui("FPSCounter", gui).AddComponent<Text>().gameObject.AddComponent<FPSCounter>();
+        ui("FPSDisplay", gui).AddComponent<Text>().gameObject.AddComponent<FPSDisplay>();
     }
 
     static Camera camera(string name, Transform parent, bool blur)
