@@ -126,6 +126,8 @@ public static class MainScene
 
         // The 3D menu (under Menu3D, hidden in a level) and the windows that also show in a level.
         Transform menu = go("Menu3D", gui.transform).transform;
+        // The floor the menu car stands on, at its welcome and garage spots.
+        solid(go("Floor", menu), new Vector3(-25f, -0.4f, -25f), new Vector3(60f, 1f, 60f));
         gui.AddComponent<AudioSource>();
         Welcome3D welcome = add<Welcome3D>("Welcome3D", menu);
         welcome.btns = new[] { "PlayBtn", "SettingsBtn", "ExitBtn" }.Select(n => button(n, welcome.transform)).ToArray();
@@ -242,6 +244,8 @@ public static class MainScene
             go("Look", cp.transform);
         }
         at(add<Platform>("Platform", l).gameObject, 40f).transform.localPosition += new Vector3(20f, 0f, 0f);
+        // The road the car drives on: 10 wide, its top 0.3 under the Start, from behind the Start to past the Finish.
+        solid(go("Road", l), new Vector3(0f, -0.3f, 50f), new Vector3(10f, 1f, 120f));
     }
 
     static ComicContent comic(string name, int type, Camera cam, int frames)
@@ -321,6 +325,13 @@ public static class MainScene
         Camera c = tagged(name, "MainCamera", parent).AddComponent<Camera>();
         if (blur) c.gameObject.AddComponent<BlurOptimized>();
         return c;
+    }
+
+    static GameObject solid(GameObject g, Vector3 center, Vector3 size)
+    {
+        BoxCollider b = g.AddComponent<BoxCollider>();
+        b.center = center; b.size = size;
+        return g;
     }
 
     static GameObject trigger(GameObject g, Vector3 size)
