@@ -59,7 +59,9 @@ namespace UnityEngine
         public float brakeTorque { get; set; }
         public float steerAngle { get; set; }
         public float rpm { get; internal set; }
-        public bool isGrounded { get { return false; } }
+        /// <summary>The solid collider under the wheel within its radius, found at the last physics step.</summary>
+        internal Collider ground;
+        public bool isGrounded { get { return ground != null; } }
         public WheelFrictionCurve forwardFriction { get; set; }
         public WheelFrictionCurve sidewaysFriction { get; set; }
         public void GetWorldPose(out Vector3 pos, out Quaternion quat)
@@ -67,7 +69,15 @@ namespace UnityEngine
             pos = transform.position;
             quat = transform.rotation * Quaternion.Euler(0f, steerAngle, 0f);
         }
-        public bool GetGroundHit(out WheelHit hit) { hit = new WheelHit(); return false; }
+        /// <summary>Forward slip: how much faster the ground goes by than the wheel's rim (braking slip is positive);
+        /// sideways slip: how fast the body slides across the wheel.</summary>
+        public bool GetGroundHit(out WheelHit hit)
+        {
+            Vector3 v = attachedRigidbody.velocity;
+            hit = new WheelHit { collider = ground, sidewaysSlip = Vector3.Dot(v, transform.right),
+                forwardSlip = Vector3.Dot(v, transform.forward) - rpm / 60f * 2f * Mathf.PI * radius };
+            return ground != null;
+        }
     }
 
     public struct ContactPoint { public Vector3 point; }
@@ -102,8 +112,10 @@ namespace UnityEngine
         internal static void step(float dt)
         {
             Rigidbody[] bodies = Object.FindObjectsOfType<Rigidbody>();
-            foreach (Rigidbody rb in bodies.Where(b => !b.isKinematic)) move(rb, dt);
-            Collider[] triggers = Object.FindObjectsOfType<Collider>().Where(c => c.isTrigger && c.enabled).ToArray();
+            Collider[] colliders = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
+            Collider[] solids = colliders.Where(c => !c.isTrigger && !(c is WheelCollider)).ToArray();
+            foreach (Rigidbody rb in bodies.Where(b => !b.isKinematic)) move(rb, solids, dt);
+            Collider[] triggers = colliders.Where(c => c.isTrigger).ToArray();
             foreach (Rigidbody rb in bodies)
                 foreach (Collider t in triggers)
                 {
@@ -118,12 +130,18 @@ namespace UnityEngine
             inside.RemoveWhere(p => !p.Item1 || !p.Item2 || !p.Item1.gameObject.activeInHierarchy || !p.Item1.enabled);
         }
 
-        /// <summary>Wheels drive the body along its forward: torque over radius and mass, brakes stop it, front steer turns it.</summary>
-        static void move(Rigidbody rb, float dt)
+        /// <summary>A wheel is on the ground when a solid collider holds its lowest point (its radius under its centre).
+        /// Wheels on the ground drive the body along its forward: torque over radius and mass, brakes stop it, front steer
+        /// turns it, and the body rests on the ground; with no wheel on the ground it falls.</summary>
+        static void move(Rigidbody rb, Collider[] solids, float dt)
         {
             WheelCollider[] wheels = rb.GetComponentsInChildren<WheelCollider>();
             RigidbodyConstraints fr = rb.constraints;
-            if (wheels.Length > 0)
+            foreach (WheelCollider w in wheels)
+                w.ground = solids.FirstOrDefault(c => c.attachedRigidbody != rb && c.contains(w.transform.position - Vector3.up * w.radius));
+            if (!wheels.Any(w => w.isGrounded))
+                rb.velocity += Physics.gravity * dt;
+            else
             {
                 Vector3 forward = rb.transform.forward;
                 float speed = Vector3.Dot(rb.velocity, forward);
@@ -133,7 +151,7 @@ namespace UnityEngine
                 float steer = wheels.Select(w => w.steerAngle).Where(a => a != 0f).DefaultIfEmpty(0f).Average();
                 if ((fr & RigidbodyConstraints.FreezeRotationY) == 0 && steer != 0f)
                     rb.transform.Rotate(0f, speed * dt * Mathf.Tan(steer * Mathf.Deg2Rad) / 2.5f * Mathf.Rad2Deg, 0f);
-                rb.velocity = rb.transform.forward * speed + Vector3.up * rb.velocity.y;
+                rb.velocity = rb.transform.forward * speed;
                 foreach (WheelCollider w in wheels) w.rpm = speed / (2f * Mathf.PI * w.radius) * 60f;
             }
             Vector3 v = rb.velocity;
