@@ -102,8 +102,8 @@ public class Player
         Host.frame();
     }
 
-    /// <summary>Which screens are up, then their texts. Of the 3D menu's screens, which all stay active while the
-    /// camera moves between them, only the one the menu shows counts.</summary>
+    /// <summary>Which screens are up, in a level where the car is and its speed, then the texts. Of the 3D menu's
+    /// screens, which all stay active while the camera moves between them, only the one the menu shows counts.</summary>
     public string screen()
     {
         Gui3D gui = UnityEngine.Object.FindObjectOfType<Gui3D>();
@@ -114,6 +114,11 @@ public class Player
         StringWriter s = new StringWriter();
         MonoBehaviour[] live = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>();
         s.WriteLine("screens: " + string.Join(", ", live.Where(m => screens.Contains(m.GetType().Name) && shown(m)).Select(m => m.name).Distinct()));
+        if (gui != null && gui.inGameUI.activeSelf)
+        {
+            Vector3 p = gui.cc.transform.position;
+            s.WriteLine(string.Format(CultureInfo.InvariantCulture, "  car: x {0:0.0} y {1:0.0} z {2:0.0}, {3:0} km/h", p.x, p.y, p.z, gui.cc.CurrentSpeed));
+        }
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text) && shown(t)))
             s.WriteLine("  " + t.name + ": " + t.text);
         foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => !string.IsNullOrEmpty(t.text) && shown(t)))
