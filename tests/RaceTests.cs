@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -102,6 +103,28 @@ public class RaceTests
             Assert.Equal(new Vector3(0f, 0.5f, 0f), car.position);
             s.run("press Escape", "press Backspace", "wait 1");
             Assert.StartsWith("screens: LevelsGrid", s.screen());
+        }
+    }
+
+    [Fact]
+    public void brakeStopsCarBeforeItReversesAndFallOffRoadSidePutsItBackAtLastRestorePoint()
+    {
+        using (Session s = new Session())
+        {
+            s.run(toLevelOne);
+            s.run("hold UpArrow 120", "down DownArrow");
+            int frames = 1;
+            for (float z = -1f; car.position.z > z; frames++) { z = car.position.z; s.run("frames 1"); }
+            Assert.InRange(frames, 120, 240);
+            Assert.Contains(", 0 km/h", s.screen());
+            s.run("up DownArrow");
+            List<Vector3> path = new List<Vector3>();
+            for (int i = 0; i < 62 * 60; i++) { s.run("frames 1"); path.Add(car.position); }
+            s.run("down UpArrow", "down LeftArrow");
+            while (car.position.y > -4f) { s.run("frames 1"); path.Add(car.position); }
+            s.run("up LeftArrow", "up UpArrow", "wait 1");
+            Assert.Contains(car.position, path);
+            Assert.Equal(0.5f, car.position.y);
         }
     }
 
