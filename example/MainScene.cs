@@ -327,11 +327,10 @@ public static class MainScene
         return c;
     }
 
-    static GameObject solid(GameObject g, Vector3 center, Vector3 size)
+    static void solid(GameObject g, Vector3 center, Vector3 size)
     {
         BoxCollider b = g.AddComponent<BoxCollider>();
         b.center = center; b.size = size;
-        return g;
     }
 
     static GameObject trigger(GameObject g, Vector3 size)
