@@ -135,8 +135,11 @@ public static class MainScene
         welcome.btns = new[] { "PlayBtn", "SettingsBtn", "ExitBtn" }.Select(n => button(n, welcome.transform)).ToArray();
         GameObject chaptersGo = go("Chapters3D", menu);
         Chapter3DItem[] chapterItems = kids<Chapter3DItem>("Chapter", 4, chaptersGo.transform);
-        for (int i = 0; i < 4; i++) collide(chapterItems[i].gameObject, 0).tag = "GuiSelectChapter";
-        for (int i = 0; i < 4; i++) chapterItems[i].ind = i;
+        for (int i = 0; i < 4; i++)
+        {
+            chapterItems[i].ind = i;
+            collide(chapterItems[i].gameObject).tag = "GuiSelectChapter";
+        }
         LevelsGrid3D grid = grid3D("LevelsGrid", menu, 0), isle = grid3D("LevelsGridIsle", menu, 1);
         WindowSettings options = settings("Options", menu, 0), pause = settings("PauseWindow", gui.transform, boxLayer);
         // The options stand where the menu's camera looks on the settings screen, their slider's units at the 3D canvas' scale.
@@ -162,7 +165,7 @@ public static class MainScene
         win.gameObject.AddComponent<AudioSource>();
         win.stars = kids<MeshRenderer>("Star", 4, win.transform);
         win.starsPS = kids<ParticleSystem>("StarBurst", 4, win.transform);
-        win.btns = new[] { "ToMenuBox", "RestartBox", "NextBox" }.Select(n => collide(add<MeshRenderer>(n, win.transform).gameObject, boxLayer).GetComponent<MeshRenderer>()).ToArray();
+        win.btns = new[] { "ToMenuBox", "RestartBox", "NextBox" }.Select(n => collide(go(n, win.transform), boxLayer).AddComponent<MeshRenderer>()).ToArray();
 
         // The in-game UI: hints, the leaderboard with its row prefab, the controls window, the touch wheel.
         InGameUI igu = ui("InGameUI", gui.transform).AddComponent<InGameUI>();
@@ -204,9 +207,9 @@ public static class MainScene
         g3.garageBtn = garageBtn.gameObject; g3.isleBtn = isleBtn.gameObject;
         g3.levelsGrid = grid; g3.levelsGridIsle = isle; g3.welcome = welcome; g3.cam = guiCam;
         g3.arrows = gos("Arrow", 4, menu).Select(a => a.transform).ToArray();
-        foreach (Transform a in g3.arrows.Skip(1)) collide(go("Back", a), 0);
+        foreach (Transform a in g3.arrows.Skip(1)) collide(go("Back", a));
         g3.links = go("Links", menu);
-        collide(go("Gear", g3.links.transform), 0);
+        collide(go("Gear", g3.links.transform));
         g3.castMask = 1 << boxLayer;
         g3.gui3D = menu.gameObject; g3.settingsMenu = options.gameObject; g3.pauseMenu = pause.gameObject;
         g3.winBox = win.gameObject; g3.confirmBox = confirm.gameObject;
@@ -266,7 +269,7 @@ public static class MainScene
         ComicContent c = add<ComicContent>(name, null);
         c.type = type; c.cam = cam;
         c.front = add<MeshRenderer>("Front", c.transform).gameObject;
-        collide(go("Skip", c.transform), 0);
+        collide(go("Skip", c.transform));
         c.frames = kids<ComicFrame>("Frame", frames, c.transform);
         return c;
     }
@@ -275,14 +278,14 @@ public static class MainScene
     {
         LevelsGrid3D g = add<LevelsGrid3D>(name, parent);
         g.mode = mode;
-        GameObject item = collide(tagged("LevelItem3D", "GuiSelectItem", null), 0);
+        GameObject item = collide(tagged("LevelItem3D", "GuiSelectItem", null));
         item.AddComponent<LevelItem3D>().stars = kids<MeshRenderer>("Star", 3, item.transform);
         g.levelItem = prefab(item);
-        g.li3DSel = collide(tagged("LevelItem3DSelected", "GuiSelectItem", g.transform), 0).AddComponent<LevelItem3DSelected>();
-        g.li3DSel.stars = new[] { 1, 2, 3 }.Select(i => collide(add<MeshRenderer>("Star3D " + i, g.li3DSel.transform).gameObject, 0).GetComponent<MeshRenderer>()).ToArray();
-        g.li3DSel.wheel = collide(go("Wheel", g.li3DSel.transform), 0);
-        g.arrowLeft = collide(go("ArrowLeft", g.transform), 0);
-        g.arrowRight = collide(go("ArrowRight", g.transform), 0);
+        g.li3DSel = collide(tagged("LevelItem3DSelected", "GuiSelectItem", g.transform)).AddComponent<LevelItem3DSelected>();
+        g.li3DSel.stars = new[] { 1, 2, 3 }.Select(i => collide(go("Star3D " + i, g.li3DSel.transform)).AddComponent<MeshRenderer>()).ToArray();
+        g.li3DSel.wheel = collide(go("Wheel", g.li3DSel.transform));
+        g.arrowLeft = collide(go("ArrowLeft", g.transform));
+        g.arrowRight = collide(go("ArrowRight", g.transform));
         g.lines = gos("Line", 3, g.transform);
         return g;
     }
@@ -313,11 +316,14 @@ public static class MainScene
             if (r.control == null) return si;
             GameObject c = go("Control", si.transform);
             if (r.control == typeof(Checkboxy)) go("Check", c.transform);
-            if (r.control == typeof(StrSelector)) label(c.transform, "Value", "");
-            if (r.control == typeof(StrSelector)) foreach (string arrow in new[] { "Left", "Right" }) collide(go(arrow, c.transform), 0).AddComponent<SelectorArrow>();
+            if (r.control == typeof(StrSelector))
+            {
+                label(c.transform, "Value", "");
+                foreach (string arrow in new[] { "Left", "Right" }) collide(go(arrow, c.transform)).AddComponent<SelectorArrow>();
+            }
             Component k = c.AddComponent(r.control);
-            if (k is PB3D bar) bar.handler = collide((bar.handlerScript = add<PB3DHandle>("Handle", c.transform)).gameObject, 0).transform;
-            else if (!(k is StrSelector)) collide(c, 0);
+            if (k is PB3D bar) bar.handler = collide((bar.handlerScript = add<PB3DHandle>("Handle", c.transform)).gameObject).transform;
+            else if (!(k is StrSelector)) collide(c);
             if (k is SimpleMenuItem smi) smi.action = r.prop; else set(k, "propertyName", r.prop);
             return si;
         }).ToArray();
@@ -326,7 +332,7 @@ public static class MainScene
 
     static Welcome3DItem button(string name, Transform parent)
     {
-        Welcome3DItem b = collide(tagged(name, "Button3D", parent), 0).AddComponent<Welcome3DItem>();
+        Welcome3DItem b = collide(tagged(name, "Button3D", parent)).AddComponent<Welcome3DItem>();
         add<MeshRenderer>("Box", b.transform);
         label(b.transform, "Label", name);
         return b;
@@ -334,7 +340,7 @@ public static class MainScene
 
     static GameObject swatch<T>(string name) where T : Component
     {
-        GameObject s = collide(go(name, null), 0);
+        GameObject s = collide(go(name, null));
         s.AddComponent<T>();
         add<MeshRenderer>("Box", s.transform);
         return s;
@@ -397,7 +403,7 @@ public static class MainScene
     }
 
     /// <summary>A collider for the pointer to find (the engine's mouse picks by colliders), on a layer.</summary>
-    static GameObject collide(GameObject g, int layer) { g.AddComponent<BoxCollider>(); g.layer = layer; return g; }
+    static GameObject collide(GameObject g, int layer = 0) { g.AddComponent<BoxCollider>(); g.layer = layer; return g; }
     static GameObject at(GameObject g, float z) { g.transform.localPosition = new Vector3(0f, 0.5f, z); return g; }
     static void label(Transform parent, string name, string text) { add<TextMesh>(name, parent).text = text; }
     static Material mat(string name) { return new Material((Shader)null) { name = name }; }
