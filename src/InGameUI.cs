@@ -78,6 +78,8 @@ public class InGameUI : MonoBehaviour
 		{
 			this.keyHintsRT = this.keyHints.GetComponent<RectTransform>();
 		}
+		// A hide tween still running would move the hints on and switch them off at its end.
+		LeanTween.cancel(this.keyHints);
 		this.keyHints.SetActive(true);
 		// Snaps to the on-screen x of -5, the same value the hide tween starts from, so a hide
 		// right after a show does not jump.
@@ -151,7 +153,8 @@ public class InGameUI : MonoBehaviour
 		this.hintTopRT.anchoredPosition = new Vector2(0f, 45f);
 		LeanTween.value(this.hintUp, 45f, 0f, 0.3f).setOnUpdate(new Action<float>(this.onUpdateHintTopTween)).setEase(LeanTweenType.easeOutCirc).setUseEstimatedTime(true);
 		// Only the paint notice hides itself after 5 s; the body kit notice stays until
-		// hideHintTop is called.
+		// hideHintTop is called, so a paint notice's pending hide is dropped first.
+		base.CancelInvoke("hideHintTop");
 		if (type == 0)
 		{
 			base.Invoke("hideHintTop", 5f);

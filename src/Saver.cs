@@ -58,11 +58,13 @@ public class Saver
     PlayerData obj;
     try
     {
-      Stream stream = File.Open(userFilePath, FileMode.Open);
-      BinaryFormatter bin = new BinaryFormatter();
-      bin.Binder = new VersionDeserializationBinder();
-      obj = (PlayerData)bin.Deserialize(stream);
-      stream.Close();
+      using (Stream stream = File.Open(userFilePath, FileMode.Open))
+      {
+        BinaryFormatter bin = new BinaryFormatter();
+        bin.Binder = new VersionDeserializationBinder();
+        obj = (PlayerData)bin.Deserialize(stream);
+        stream.Close();
+      }
     }
     catch (System.Exception e)
     {
@@ -86,11 +88,13 @@ public class Saver
     Dictionary<string, float[]> obj;
     try
     {
-      Stream stream = File.Open(ghostFilePath, FileMode.Open);
-      BinaryFormatter bin = new BinaryFormatter();
-      bin.Binder = new VersionDeserializationBinder();
-      obj = (Dictionary<string, float[]>)bin.Deserialize(stream);
-      stream.Close();
+      using (Stream stream = File.Open(ghostFilePath, FileMode.Open))
+      {
+        BinaryFormatter bin = new BinaryFormatter();
+        bin.Binder = new VersionDeserializationBinder();
+        obj = (Dictionary<string, float[]>)bin.Deserialize(stream);
+        stream.Close();
+      }
     }
     catch (System.Exception e)
     {
@@ -102,7 +106,7 @@ public class Saver
 
   private static void initPath()
   {
-    string spCom = "com";
+    string spCom = "/com.";
     dirPath = Application.persistentDataPath;
 
     dirPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
@@ -120,7 +124,7 @@ public class Saver
     if (dirPath.IndexOf(spCom) != -1)
     {
       int rp = dirPath.IndexOf(spCom);
-      dirPath = dirPath.Substring(0, rp) + "com.solletor";
+      dirPath = dirPath.Substring(0, rp) + "/com.solletor";
     }
 
     userFilePath = dirPath + "/SlowUserData.sd";

@@ -249,7 +249,7 @@ public class Scene : MonoBehaviour
   {
     if (coll.gameObject.CompareTag("Water"))
     {
-      waterSplash.splashAt(this.transform.position.x, this.transform.position.z);
+      waterSplash.splashAt(car.position.x, car.position.z);
       if (splashPlayed) return;
       carController.carAudio.waterSplash();
       splashPlayed = true;

@@ -59,6 +59,7 @@ public class TurnCam : MonoBehaviour {
 		autocam.resetOffsets ();
 		autofpcam.resetOffsets ();
 		StopAllCoroutines ();
+		flyingAround = false;
 		if (first) {
 			StartCoroutine (fly ());
 		}

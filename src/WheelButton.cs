@@ -115,7 +115,7 @@ public class WheelButton : MonoBehaviour
 			}
 			if (this.angle > 2f && this.prevAngle < 0f && this.angle > 0f)
 			{
-				single = 3.1415927f - Mathf.Abs(this.prevAngle) + (3.1415927f - this.angle);
+				single = -(3.1415927f - Mathf.Abs(this.prevAngle) + (3.1415927f - this.angle));
 			}
 			// Accumulates turns, so the wheel can reach one full turn, 360 degrees, each way.
 			this.totalAngle += this.todeg * single;

@@ -75,6 +75,7 @@ public class ProgressTests
             toLevel1(s);
             s.run("hold UpArrow 420");
             Assert.Contains("Hint: New paint unlocked!", s.screen());
+            Assert.Equal(0, Globals.getLevelStars(0));
             Assert.Null(GameObject.Find("Leaf"));
             Assert.True(Saver.loadUserFromFile().results["LevelFirst"].collected);
             s.restart();

@@ -105,6 +105,15 @@ public class RaceTests
             Assert.Contains("title: AWESOME!", s.screen());
             s.run("press JoystickButton2", "axis 1 1 1", "wait 2");
             Assert.True(car.position.x > 1f);
+            // Touch buttons drive over the keys; left stays held when right is let go.
+            s.run("axis 1 1 0", "axis 1 3 0", "press JoystickButton2", "wait 1");
+            UnityStandardAssets.Vehicles.Car.CarUserControl touch = car.GetComponent<UnityStandardAssets.Vehicles.Car.CarUserControl>();
+            touch.touchButtonGas(true);
+            touch.touchButtonLeft(true);
+            touch.touchButtonRight(true);
+            touch.touchButtonRight(false);
+            s.run("wait 2");
+            Assert.True(car.position.x < -1f);
         }
     }
 
@@ -125,9 +134,11 @@ public class RaceTests
             s.run("press R", "wait 1");
             Assert.Equal(0f, car.position.z, 3);
             s.run("hold UpArrow 60");
-            moveCar(-10f, car.position.z);
+            float fz = car.position.z;
+            moveCar(-4.1f, fz);
             s.run("wait 1");
             Assert.Equal(new Vector3(0f, 0.5f, 0f), car.position);
+            Assert.InRange(Object.FindObjectOfType<WaterSplash>().transform.position.z, fz, fz + 1f);
             s.run("press Escape", "press Backspace", "wait 1");
             Assert.StartsWith("screens: LevelsGrid", s.screen());
         }
@@ -160,8 +171,11 @@ public class RaceTests
     {
         using (Session s = new Session())
         {
-            s.run(toLevelOne);
-            s.run("press C", "hold UpArrow 600", "wait 1");
+            s.run(toLevelOne.Take(8).ToArray());
+            s.run("wait 1", "press C", "wait 3", "mouse 0 0", "down Mouse0", "mouse 200 0", "frames 2", "up Mouse0");
+            // A camera change during the start's swing leaves the mouse drag turning the camera rig.
+            Assert.Equal(40f, GameObject.Find("CameraRig").transform.eulerAngles.y, 1);
+            s.run("hold UpArrow 600", "wait 1");
             Assert.Equal("seat", Globals.playerCam);
             Assert.Contains("title: GOLD WHEEL!", s.screen());
             Assert.Equal(1, Globals.totalCups);

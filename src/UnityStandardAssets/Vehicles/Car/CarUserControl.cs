@@ -101,13 +101,14 @@ namespace UnityStandardAssets.Vehicles.Car
 		}
 
 		/// <summary>
-		/// The right button drives turnKey to 1; the left one below uses -1.
+		/// The right button drives turnKey to 1; the left one below uses -1. Releasing one while the
+		/// other is held gives the held one's value.
 		/// </summary>
 		public void touchButtonRight (bool v) {
 			touchRight = v;
 			touchTurn = v || touchLeft;
 			if (touchTurn) {
-				turnKey = 1f;
+				turnKey = v ? 1f : -1f;
 			} else {
 				turnKey = 0f;
 			}
@@ -117,7 +118,7 @@ namespace UnityStandardAssets.Vehicles.Car
 			touchLeft = v;
 			touchTurn = v || touchRight;
 			if (touchTurn) {
-				turnKey = -1f;
+				turnKey = v ? -1f : 1f;
 			} else {
 				turnKey = 0f;
 			}
@@ -127,7 +128,7 @@ namespace UnityStandardAssets.Vehicles.Car
 			touchGas = v;
 			touchAcc = v || touchBrake;
 			if (touchAcc) {
-				accKey = 1f;
+				accKey = v ? 1f : -1f;
 			} else {
 				accKey = 0f;
 			}
@@ -137,7 +138,7 @@ namespace UnityStandardAssets.Vehicles.Car
 			touchBrake = v;
 			touchAcc = v || touchGas;
 			if (touchAcc) {
-				accKey = -1f;
+				accKey = v ? -1f : 1f;
 			} else {
 				accKey = 0f;
 			}
@@ -162,8 +163,9 @@ namespace UnityStandardAssets.Vehicles.Car
 			}
 			prevPress = Input.GetMouseButton (0) || Input.touchCount > 0;
 
-			turnKey = Input.GetAxis ("HorizontalKey");
-			accKey = Input.GetAxisRaw ("VerticalKey");
+			// A held touch button keeps its value; the keys drive the rest.
+			if (!touchTurn) turnKey = Input.GetAxis ("HorizontalKey");
+			if (!touchAcc) accKey = Input.GetAxisRaw ("VerticalKey");
 
 			// Keys ramp steering by turnSpeed per step up to ±1. With no key it halves each step
 			// (1, 0.5, 0.25...) and eases back to centre.

@@ -58,6 +58,8 @@ namespace UnityStandardAssets.Vehicles.Car
 			} else {
 				if (psanding) {
 					stop ();
+					// The skid, stopped with the sand, starts again if still skidding.
+					pskidding = false;
 				}
 			}
 			psanding = sanding;
