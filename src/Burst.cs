@@ -17,6 +17,8 @@ public class Burst : MonoBehaviour {
 	
 	public void burst() {
 		if(all==null) init();
+		// A burst still flying would drive the same pieces.
+		StopAllCoroutines();
 		reset();
 		
 		for(int j=0; j<n; j++) {

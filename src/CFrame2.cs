@@ -12,6 +12,8 @@ public class CFrame2 : MonoBehaviour {
 	/// off).
 	/// </summary>
 	public void startAnim() {
+		blinks = 0;
+		wblinks = 0;
 		Globals.game.setMusic(Globals.game.ambient);
 		Invoke("wakeUp", 2);
 		eyes.SetActive(false);

@@ -48,7 +48,7 @@ public class CFrame3 : MonoBehaviour {
 		mindCloud.SetActive(false);
 		head2.SetActive(true);
 		// Crossfade over 0.75 s: head1 goes 1→0 while head2 goes 0→1.
-		LeanTween.value(gameObject, onUpdateTweenSwap, 0f, 1f, 0.75f);
+		LeanTween.value(gameObject, onUpdateTweenSwap, 0f, 1f, 0.75f).setOnComplete(onCompleteTweenSwap);
 	}
 
 	private void onUpdateTweenSwap(float v) {

@@ -17,7 +17,7 @@ public class CFrame5 : MonoBehaviour
     private Material fogmat;
     private Material noizeMat;
     private Vector3 tpos, fpos;
-    private float oy;
+    private float oy, fogY;
     private int ctex = 0;
 
     private int framesToShake = 0;
@@ -33,6 +33,7 @@ public class CFrame5 : MonoBehaviour
     {
         fogmat = fog.GetComponent<MeshRenderer>().sharedMaterial;
         fogmat.SetFloat("_Value", 1);
+        fogY = fog.transform.localPosition.y;
 
         fpos = front.localPosition;
         oy = fpos.y;
@@ -43,12 +44,17 @@ public class CFrame5 : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the tree and texts so the frame can replay; the rise and fog fade wait 3 seconds
-    /// while the front shakes.
+    /// Resets the tree, texts and, on a replay (after Start), the fog so the frame can replay; the
+    /// rise and fog fade wait 3 seconds while the front shakes.
     /// </summary>
     public void startAnim()
     {
         tree.localPosition = new Vector3(tree.localPosition.x, 0.3f, tree.localPosition.z);
+        if (fogmat != null)
+        {
+            fogmat.SetFloat("_Value", 1);
+            fog.transform.localPosition = new Vector3(fog.transform.localPosition.x, fogY, fog.transform.localPosition.z);
+        }
         shake = true;
 
         Invoke("gogo", 3);

@@ -100,9 +100,9 @@ public class Chapters3D : MonoBehaviour {
             {
                 ind += nx;
             }
-            // Off-grid moves keep the current chapter; only dir 3 passes focus to the garage
-            // button.
-            if (ind < 0 || ind >= nx * ny)
+            // Off-grid moves, and left or right past a row's end, keep the current chapter; only
+            // dir 3 passes focus to the garage button.
+            if (ind < 0 || ind >= nx * ny || (dir % 2 == 0 && ind / nx != selInd / nx))
             {
                 ind = selInd;
                 if (dir == 3)
@@ -163,8 +163,8 @@ public class Chapters3D : MonoBehaviour {
     // Use this for initialization
     void Start () {
         garageBtn = Globals.game.gui.garageBtn.GetComponent<Welcome3DItem>();
-        keyMode();
         selInd = Globals.chapter;
+        keyMode();
     }
     
     // Update is called once per frame

@@ -11,7 +11,7 @@ public class Clock : MonoBehaviour
     {
         // arrow1 starts at 300 degrees about z and arrow2 at 90.
         arrow1.transform.localEulerAngles = new Vector3(arrow1.transform.localEulerAngles.x, arrow1.transform.localEulerAngles.y, 300);
-        arrow2.transform.localEulerAngles = new Vector3(arrow1.transform.localEulerAngles.x, arrow1.transform.localEulerAngles.y, 90);
+        arrow2.transform.localEulerAngles = new Vector3(arrow2.transform.localEulerAngles.x, arrow2.transform.localEulerAngles.y, 90);
     }
 
     public void startAnim()

@@ -84,8 +84,8 @@ public class Credits : MonoBehaviour
 	public void next()
 	{
 		this.authors.gameObject.SetActive(true);
-		this.results.alpha = 0f;
-		this.authors.alpha = 1f;
+		this.results.alpha = 1f;
+		this.authors.alpha = 0f;
 		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"from",

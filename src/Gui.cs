@@ -113,8 +113,7 @@ public class Gui : MonoBehaviour {
 			// screen and resets it.
 			if(welcomeScreen.activeSelf) {
 				Application.Quit();
-			}
-			if(levelSelectScreen.activeSelf) {
+			} else if(levelSelectScreen.activeSelf) {
 				showWelcome();
 			}
 		}

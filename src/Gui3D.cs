@@ -78,16 +78,16 @@ public class Gui3D : MonoBehaviour
         menuUI.SetActive(false);
         inGameUI.SetActive(true);
         inGameUIScript.onShow();
-        hideObjects();
         // If a camera move is still running when a level starts, it is snapped to its end pose (v
         // = 1) and the grids skip their reveal animation, so no menu motion carries on behind the
-        // in-game UI. hideObjects already cancelled the tween, so it is not checked again here.
+        // in-game UI. This is checked before hideObjects cancels the tween.
         if (LeanTween.isTweening(gameObject))
         {
             onUpdateTween(1.0f);
             levelsGrid.rudeShowOffSkiping();
             levelsGridIsle.rudeShowOffSkiping();
         }
+        hideObjects();
         rank.gameObject.SetActive(false);
         unlockHint.SetActive(false);
     }
@@ -208,6 +208,8 @@ public class Gui3D : MonoBehaviour
     public void showWin()
     {
         Debug.Log("Gui3D Show Win");
+        // Input waits until winShown, so a held button does not skip the win box.
+        splashMode = true;
         inGameUIScript.showKeyHintsBottom(true);
         inGameUIScript.updateBestTime();
         winBox.SetActive(true);

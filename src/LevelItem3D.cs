@@ -41,7 +41,8 @@ public class LevelItem3D : MonoBehaviour
 	public void stopChanging()
 	{
 		LeanTween.cancel(base.gameObject);
-		this.onUpdateChangeTween(0f);
+		// Ends the spin as if it had run through, so a pending label swap is made.
+		this.onUpdateChangeTween(360f);
 	}
 
 	/// <summary>

@@ -140,9 +140,6 @@ public class LevelPanel : MonoBehaviour {
 		inited = true;
 		single = this;
 
-		updateData();
-		disableCup();
-
 		//load level icons
 		Sprite[] ss = Resources.LoadAll<Sprite>("LevelIcons");
 		foreach (Sprite s in ss) {
@@ -154,6 +151,9 @@ public class LevelPanel : MonoBehaviour {
 				icons[int.Parse(s.name.Substring(5))] = s;
 			}
 		}
+		// After the icons, which updateData shows; the cup is hidden first so updateData can show it.
+		disableCup();
+		updateData();
 	}
 
 

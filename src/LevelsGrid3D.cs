@@ -141,7 +141,7 @@ public class LevelsGrid3D : MonoBehaviour
 				LevelItem3D component = this.items[num].GetComponent<LevelItem3D>();
 				// Display numbers continue across pages: page 1 of a 4 by 3 grid shows 13 to 24.
 				component.changeInd(this.page * this.ny * this.nx + num + 1);
-				if (num == this.selInd)
+				if (num == (this.selInd - 1) % (this.nx * this.ny))
 				{
 					flag = true;
 				}
@@ -150,7 +150,7 @@ public class LevelsGrid3D : MonoBehaviour
 		this.ppage = this.page;
 		if (flag)
 		{
-			this.select(this.items[this.selInd]);
+			this.select(this.items[(this.selInd - 1) % (this.nx * this.ny)]);
 		}
 	}
 

@@ -24,11 +24,10 @@ public class PaintPalette : MonoBehaviour {
 	void init() {
 		PaintSwatchItem.selectFrame = selectFrame;
 		
-		// colors.Length/nx is integer division, so Ceil sees a whole number: 12 colours with nx=5
-		// give ny=2, not 3.
-		ny = (int)Mathf.Ceil(colors.Length/nx);
+		// Rows round up: 12 colours with nx=5 give ny=3, the last row holding the 2 left over.
+		ny = (int)Mathf.Ceil((float)colors.Length/nx);
 		for(int j=0; j<ny; j++) {
-			for(int k=0; k<nx; k++) {
+			for(int k=0; k<nx && j*nx+k<colors.Length; k++) {
 				GameObject go = (GameObject)Instantiate(swatchPrefab);
 				go.transform.SetParent(transform);
 				// Row k offset is centred: with nx=5 and gap=0.4, k=0 sits at -0.8 and k=4 at

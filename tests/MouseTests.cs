@@ -12,7 +12,9 @@ public class MouseTests
             Assert.Contains("pointer on PlayBtn: selected", s.screen());
             s.run("click PlayBtn", "wait 2");
             Assert.StartsWith("screens: Chapters3D", s.screen());
-            s.run("click Chapter0", "wait 3", "click LevelItem3D(Clone)", "wait 1", "click Star3D 1", "wait 1");
+            s.run("click Chapter0", "wait 3", "click LevelItem3D(Clone)", "wait 1", "click ArrowRight", "wait 1", "click ArrowLeft", "wait 1");
+            Assert.Equal(1, Globals.cLevel);
+            s.run("click Star3D 1", "wait 1");
             Assert.Contains("best: " + Globals.levels[1].times[0], s.screen());
             s.run("click Star3D 1", "wait 1");
             Assert.Contains("best: Best: -:--.--", s.screen());
