@@ -528,8 +528,8 @@ public class Globals : MonoBehaviour {
 	}
 	/// <summary>
 	/// Passing oldTime rates that time instead of the stored one. Returns 0 to 3, or 4 for a 3-star
-	/// time with the pit flag; 0 for a stored result with no time yet (a leaf on an unfinished level). Example: with thresholds 12/11/10 s at 60 fps (720/660/600 frames),
-	/// 650 frames gives 2 stars.
+	/// time with the pit flag; 0 for a stored result with no time yet (a leaf on an unfinished level).
+	/// Example: with thresholds 12/11/10 s at 60 fps (720/660/600 frames), 650 frames gives 2 stars.
 	/// </summary>
 	public static int getLevelStars(int ind = -1, float oldTime = -1, bool oldpit = false) {
 		if(ind == -1){ ind = cLevel; }
