@@ -132,6 +132,8 @@ public class LevelsGrid3D : MonoBehaviour
 			return;
 		}
 		this.deselect(true);
+		// selInd is 1-based and counts on from earlier pages; this is its 0-based slot.
+		int slot = (this.selInd - 1) % (this.nx * this.ny);
 		bool flag = false;
 		for (int i = 0; i < this.ny; i++)
 		{
@@ -141,7 +143,7 @@ public class LevelsGrid3D : MonoBehaviour
 				LevelItem3D component = this.items[num].GetComponent<LevelItem3D>();
 				// Display numbers continue across pages: page 1 of a 4 by 3 grid shows 13 to 24.
 				component.changeInd(this.page * this.ny * this.nx + num + 1);
-				if (num == (this.selInd - 1) % (this.nx * this.ny))
+				if (num == slot)
 				{
 					flag = true;
 				}
@@ -150,7 +152,7 @@ public class LevelsGrid3D : MonoBehaviour
 		this.ppage = this.page;
 		if (flag)
 		{
-			this.select(this.items[(this.selInd - 1) % (this.nx * this.ny)]);
+			this.select(this.items[slot]);
 		}
 	}
 
