@@ -105,13 +105,13 @@ namespace UnityStandardAssets.Vehicles.Car
 		private Transform chTr;
 		private Vector3 pos;
 
-		private Vector3 fin;
+		private Vector3 finishPos;
 
 		private float lastz;
 
 		private Quaternion demoQuat;
 		private int framesToJit;
-		private bool ch;
+		private bool jitterUp;
 
 		internal bool started = false;
 		internal bool finished = false;
@@ -279,7 +279,7 @@ namespace UnityStandardAssets.Vehicles.Car
 		{
 			// The finish position is stored even while the car is off, so finishRace has it.
 			if (coll.gameObject.name == "Finish")
-				fin = coll.transform.position;
+				finishPos = coll.transform.position;
 
 			// triggerDelegate must be assigned before the car is enabled.
 			if (!off)
@@ -299,11 +299,11 @@ namespace UnityStandardAssets.Vehicles.Car
 			// = raceTime - 1.572.
 			float fz = 1.786f; // from Finish
 
-			float lfz = Mathf.Abs(transform.position.z - fin.z);
-			float nfz = Mathf.Abs(transform.position.z - lastz);
+			float finishDist = Mathf.Abs(transform.position.z - finishPos.z);
+			float stepDist = Mathf.Abs(transform.position.z - lastz);
 
-			float t = Mathf.Clamp(fz - lfz, 0, fz);
-			float st = Mathf.Clamp(t / nfz, 0, 2.0f);
+			float t = Mathf.Clamp(fz - finishDist, 0, fz);
+			float st = Mathf.Clamp(t / stepDist, 0, 2.0f);
 
 			// When clamped to 2 frames, a small random offset keeps equal clamped results from
 			// producing identical times.
@@ -522,12 +522,12 @@ namespace UnityStandardAssets.Vehicles.Car
 
 				if (framesToJit <= 0)
 				{
-					if (ch)
+					if (jitterUp)
 						body.Translate(0, 0.005f, 0);
 					else
 						body.Translate(0, -0.005f, 0);
 
-					ch = !ch;
+					jitterUp = !jitterUp;
 					framesToJit = 4;
 				}
 				framesToJit--;
@@ -615,8 +615,8 @@ namespace UnityStandardAssets.Vehicles.Car
 
 			bool grounded = true;
 			bool skid = false;
-			bool ss = false;
-			bool sand = false;
+			bool onSand = false;
+			bool onPlatform = false;
 			bool bump = false;
 
 			for (int i = 0; i < 4; i++)
@@ -643,14 +643,14 @@ namespace UnityStandardAssets.Vehicles.Car
 					m_WheelColliders[i].GetGroundHit(out hit);
 
 					if (hit.collider.gameObject.CompareTag("Ground"))
-						ss = true;
+						onSand = true;
 
 					if (hit.collider.gameObject.CompareTag("Platform"))
-						sand = true;
+						onPlatform = true;
 
 					// A wheel skids only above 1 m/s and off "Platform" ground: forward slip of
 					// 0.75 or more, or sideways slip of 0.3 or more.
-					if (m_Rigidbody.velocity.magnitude > 1 && !sand && (Mathf.Abs(hit.forwardSlip) >= 0.75 || Mathf.Abs(hit.sidewaysSlip) >= 0.3))
+					if (m_Rigidbody.velocity.magnitude > 1 && !onPlatform && (Mathf.Abs(hit.forwardSlip) >= 0.75 || Mathf.Abs(hit.sidewaysSlip) >= 0.3))
 					{
 						skid = true;
 						tireEffects[i].playing = true;
@@ -669,7 +669,7 @@ namespace UnityStandardAssets.Vehicles.Car
 				}
 			}
 			tireAudio.skidding = skid;
-			tireAudio.sanding = ss && speedForSound > 1;
+			tireAudio.sanding = onSand && speedForSound > 1;
 
 			if (bump && speedForSound > 5)
 			{
@@ -732,12 +732,12 @@ namespace UnityStandardAssets.Vehicles.Car
 			// over two moves.
 			if (framesToJit <= 0)
 			{
-				if (ch)
+				if (jitterUp)
 					body.Translate(0, 0.002f, 0);
 				else
 					body.Translate(0, -0.002f, 0);
 
-				ch = !ch;
+				jitterUp = !jitterUp;
 				framesToJit = 4;
 			}
 			framesToJit--;
@@ -871,7 +871,7 @@ namespace UnityStandardAssets.Vehicles.Car
 			return 1 - (1 - factor)*(1 - factor);
 		}
 
-		static float ULerp(float from, float to, float value)
+		static float Lerp(float from, float to, float value)
 		{
 			return Mathf.Lerp(from, to, value);
 		}
@@ -893,9 +893,9 @@ namespace UnityStandardAssets.Vehicles.Car
 		{
 			CalculateGearFactor();
 			var gearNumFactor = m_GearNum/(float) NoOfGears;
-			var revsRangeMin = ULerp(0f, m_RevRangeBoundary, CurveFactor(gearNumFactor));
-			var revsRangeMax = ULerp(m_RevRangeBoundary, 1f, gearNumFactor);
-			Revs = ULerp(revsRangeMin, revsRangeMax, m_GearFactor);
+			var revsRangeMin = Lerp(0f, m_RevRangeBoundary, CurveFactor(gearNumFactor));
+			var revsRangeMax = Lerp(m_RevRangeBoundary, 1f, gearNumFactor);
+			Revs = Lerp(revsRangeMin, revsRangeMax, m_GearFactor);
 		}
 
 		private void CapSpeed()
@@ -918,7 +918,7 @@ namespace UnityStandardAssets.Vehicles.Car
 				thrustTorque = accel *(m_CurrentTorque / 2f);
 			}
 
-			float brakeTorque = (float) m_BrakeTorque * footbrake;
+			float brakeTorque = m_BrakeTorque * footbrake;
 
 			// speedForSound under 1 means rear wheel rpm under 50. Holding the brake there drives
 			// backwards instead of braking.

@@ -188,16 +188,16 @@ namespace UnityStandardAssets.Vehicles.Car
 			float gamepadTurn = GPInput.GetAxis (GameAxes.Turn);
 			float gamepadGas = GPInput.GetAxis (GameAxes.Gas);
 			// Dead zone for gamepad steering; analog mode lowers it so small stick moves count.
-			float h = 0.2f;
+			float turnDeadZone = 0.2f;
 			if (analog) {
-				h = 0.01f;
+				turnDeadZone = 0.01f;
 			}
 
 			if (Inputs.gamepadEnabled) {
 				// The gamepad replaces the key-built axes only past its dead zones, so a resting
 				// stick leaves keyboard input in place.
-				if (Math.Abs (gamepadTurn) > h || Math.Abs (gamepadGas) > 0.1f) {
-					if (Math.Abs (gamepadTurn) > h) {
+				if (Math.Abs (gamepadTurn) > turnDeadZone || Math.Abs (gamepadGas) > 0.1f) {
+					if (Math.Abs (gamepadTurn) > turnDeadZone) {
 						turnAxis = gamepadTurn;
 					}
 					if (Math.Abs (gamepadGas) > 0.1f) {
