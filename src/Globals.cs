@@ -464,7 +464,7 @@ public class Globals : MonoBehaviour {
 
 	private static void initResult(string level){
 		results[level] = new Result{
-			time = -1,
+			time = LevelData.EMPTY_TIME,
 			pit = false,
 			collected = false
 		};
@@ -506,7 +506,7 @@ public class Globals : MonoBehaviour {
 	}
 	internal static bool isChapterComplete(int ind){
 		// Takes a 1-based chapter; chapter 1 checks level index 11, its final level.
-		return getLevelStars(ind * 12 - 1) > 0;
+		return getLevelStars(ind * levelsInChapter - 1) > 0;
 	}
 	public static float getLevelTime(string level = "") {
 		if(level == string.Empty){
@@ -527,11 +527,11 @@ public class Globals : MonoBehaviour {
 		return null;
 	}
 	/// <summary>
-	/// Passing oldTime rates that time instead of the stored one. Returns 0 to 3, or 4 for a 3-star
+	/// Passing raceTime rates that time instead of the stored one. Returns 0 to 3, or 4 for a 3-star
 	/// time with the pit flag; 0 for a stored result with no time yet (a leaf on an unfinished level).
 	/// Example: with thresholds 12/11/10 s at 60 fps (720/660/600 frames), 650 frames gives 2 stars.
 	/// </summary>
-	public static int getLevelStars(int ind = -1, float oldTime = -1, bool oldpit = false) {
+	public static int getLevelStars(int ind = -1, float raceTime = -1, bool racePit = false) {
 		if(ind == -1){ ind = cLevel; }
 
 
@@ -539,8 +539,8 @@ public class Globals : MonoBehaviour {
 		if(levels.Length <= ind){ return 0; }
 		if(!results.ContainsKey(levels[ind].model)){ return 0; }
 		float[] times = new float[3];
-		bool pit = oldpit;
-		float userTime = oldTime;
+		bool pit = racePit;
+		float userTime = raceTime;
 		if(userTime == -1) {
 			userTime = results[levels[ind].model].time;
 			pit = results[levels[ind].model].pit;
@@ -589,9 +589,9 @@ public class Globals : MonoBehaviour {
 		
 		// Other levels need a star on the boss ending the previous block of four, e.g. index 6
 		// needs index 3.
-		int ind0 = Mathf.FloorToInt(ind / 4f);
-		int boundStar = ind0 * 4 - 1;
-		if(boundStar < 0){
+		int block = Mathf.FloorToInt(ind / 4f);
+		int prevBossInd = block * 4 - 1;
+		if(prevBossInd < 0){
 			if(ind == 0){
 				return true;
 			} else if(getLevelStars(0) == 0){
@@ -603,7 +603,7 @@ public class Globals : MonoBehaviour {
 		if(getChapterUnlockStars(levels[ind].chapter - 1) <= 0 && levels[ind].ind < 4){
 			return true;
 		}
-		if(getLevelStars(boundStar) == 0){
+		if(getLevelStars(prevBossInd) == 0){
 			return false;
 		}
 		return true;
@@ -648,23 +648,23 @@ public class Globals : MonoBehaviour {
 		// "-:--" means no time and maps to -1; any other string without ':' and '.' throws.
 		if(time == "-:--") { return -1; }
 		int doubledot = time.IndexOf(":");
-		int frac = time.IndexOf(".");
+		int dot = time.IndexOf(".");
 		int min = int.Parse(time.Substring(0, doubledot));
-		int sec = int.Parse(time.Substring(doubledot + 1, frac - doubledot - 1));
-		int frac2 = int.Parse(time.Substring(frac + 1));
-		return Mathf.FloorToInt((min * fps + sec + frac2 / 100f) * fps);
+		int sec = int.Parse(time.Substring(doubledot + 1, dot - doubledot - 1));
+		int hundredths = int.Parse(time.Substring(dot + 1));
+		return Mathf.FloorToInt((min * fps + sec + hundredths / 100f) * fps);
 	}
 	public static float ftimeToFrames(string time){
 		if(time == "-:--") { return -1; }
 		int doubledot = time.IndexOf(":");
-		int frac = time.IndexOf(".");
+		int dot = time.IndexOf(".");
 		int min = int.Parse(time.Substring(0, doubledot));
-		int sec = int.Parse(time.Substring(doubledot + 1, frac - doubledot - 1));
-		int frac2 = int.Parse(time.Substring(frac + 1));
-		return ((min * fps + sec + frac2 / 100f) * fps);
+		int sec = int.Parse(time.Substring(doubledot + 1, dot - doubledot - 1));
+		int hundredths = int.Parse(time.Substring(dot + 1));
+		return ((min * fps + sec + hundredths / 100f) * fps);
 	}
 	public static string framesToTime(int frames){
-		if(frames == -1 || frames == ConstStorage.VERY_BIG_TIME) { return "-:--.--"; }
+		if(frames == LevelData.EMPTY_TIME || frames == ConstStorage.VERY_BIG_TIME) { return "-:--.--"; }
 		float sec = frames * ifps;
 		string msecStr;
 		// Hundredths are floored; the seconds field uses fps as the minute length, again relying
@@ -674,11 +674,11 @@ public class Globals : MonoBehaviour {
 		if(msecStr.Length == 1){ msecStr = "0" + msecStr; }
 		string intsecStr = ((int)(sec % fps)).ToString();
 		if(intsecStr.Length == 1){ intsecStr = "0" + intsecStr; }
-		int minutes = Mathf.FloorToInt(sec / (float)fps);
+		int minutes = Mathf.FloorToInt(sec / fps);
 		return minutes + ":" + intsecStr + "." + msecStr;
 	}
 	public static string fframesToTime(float frames){
-		if(frames == -1 || frames == ConstStorage.VERY_BIG_TIME) { return "-:--.--"; }
+		if(frames == LevelData.EMPTY_TIME || frames == ConstStorage.VERY_BIG_TIME) { return "-:--.--"; }
 		// Rounded to thousandths first, so a fraction near 1 carries into the seconds.
 		float sec = Mathf.Round(1000.0f * frames * ifps) / 1000.0f;
 		string msecStr;
@@ -688,20 +688,20 @@ public class Globals : MonoBehaviour {
 		if(msecStr.Length == 2){ msecStr = "0" + msecStr; }
 		string intsecStr = ((int)(sec % fps)).ToString();
 		if(intsecStr.Length == 1){ intsecStr = "0" + intsecStr; }
-		int minutes = Mathf.FloorToInt(sec / (float)fps);
+		int minutes = Mathf.FloorToInt(sec / fps);
 		return minutes + ":" + intsecStr + "." + msecStr;
 	}
 	public static int[] framesToTimeArray(float frames){
 		int[] timeArray = new int[3];
 		// No time gives {0, 0, 0}, the same as a real zero time.
-		if(frames == -1 || frames == ConstStorage.VERY_BIG_TIME) {
+		if(frames == LevelData.EMPTY_TIME || frames == ConstStorage.VERY_BIG_TIME) {
 			return timeArray;
 		}
 		float sec = frames * ifps;
 		// Order is minutes, seconds, hundredths.
-		timeArray[2] = Mathf.FloorToInt(100.0f * sec % (float)100);
+		timeArray[2] = Mathf.FloorToInt(100.0f * sec % 100);
 		timeArray[1] = Mathf.FloorToInt(sec % fps);
-		timeArray[0] = Mathf.FloorToInt(sec / (float)fps);
+		timeArray[0] = Mathf.FloorToInt(sec / fps);
 		return timeArray;
 	}
 

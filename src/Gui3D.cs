@@ -477,7 +477,7 @@ public class Gui3D : MonoBehaviour
 
     void Start()
     {
-        float asp = (float)Screen.width / (float)Screen.height;
+        float asp = (float)Screen.width / Screen.height;
         // Narrow screens widen the field of view to keep the menus in frame. Example: at 4:3 (asp
         // 1.333) the FOV is 60 + 24 * 0.167, about 64; at 1.5 or wider it stays 60.
         if (asp < 1.5f)
@@ -489,7 +489,7 @@ public class Gui3D : MonoBehaviour
 
         // Arrows and the garage and isle buttons start hidden; appearObjects shows them per screen
         // later.
-        onCompleteAppTween();
+        hideArrowsAndButtons();
         windowSettings = settingsMenu.GetComponent<WindowSettings>();
         windowSettingsInG = pauseMenu.GetComponent<WindowSettings>();
         windowConfirm = confirmBox.GetComponent<WindowSettings>();
@@ -1213,10 +1213,10 @@ public class Gui3D : MonoBehaviour
     public void hideObjects()
     {
         LeanTween.cancel(gameObject);
-        onCompleteAppTween();
+        hideArrowsAndButtons();
     }
 
-    void onCompleteAppTween()
+    void hideArrowsAndButtons()
     {
         for (int i = 0; i < arrows.Length; i++)
         {

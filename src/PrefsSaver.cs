@@ -61,7 +61,7 @@ public class PrefsSaver : MonoBehaviour
       if (PlayerPrefs.HasKey(levelData.model + "_time"))
       {
         Result result = new Result();
-        result.time = PlayerPrefs.GetFloat(levelData.model + "_time", -1);
+        result.time = PlayerPrefs.GetFloat(levelData.model + "_time", LevelData.EMPTY_TIME);
         result.pit = PlayerPrefs.GetInt(levelData.model + "_pit", 0) == 1;
         
         playerData.results.Add(levelData.model, result);

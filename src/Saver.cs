@@ -55,23 +55,23 @@ public class Saver
       return new PlayerData();
     }
 
-    PlayerData obj;
+    PlayerData playerData;
     try
     {
       using (Stream stream = File.Open(userFilePath, FileMode.Open))
       {
         BinaryFormatter bin = new BinaryFormatter();
         bin.Binder = new VersionDeserializationBinder();
-        obj = (PlayerData)bin.Deserialize(stream);
+        playerData = (PlayerData)bin.Deserialize(stream);
         stream.Close();
       }
     }
     catch (System.Exception e)
     {
-      obj = new PlayerData();
+      playerData = new PlayerData();
       Debug.Log(e);
     }
-    return obj;
+    return playerData;
   }
 
   public static Dictionary<string, float[]> loadGhostFromFile()
@@ -85,23 +85,23 @@ public class Saver
       return new Dictionary<string, float[]>();
     }
 
-    Dictionary<string, float[]> obj;
+    Dictionary<string, float[]> ghosts;
     try
     {
       using (Stream stream = File.Open(ghostFilePath, FileMode.Open))
       {
         BinaryFormatter bin = new BinaryFormatter();
         bin.Binder = new VersionDeserializationBinder();
-        obj = (Dictionary<string, float[]>)bin.Deserialize(stream);
+        ghosts = (Dictionary<string, float[]>)bin.Deserialize(stream);
         stream.Close();
       }
     }
     catch (System.Exception e)
     {
-      obj = new Dictionary<string, float[]>();
+      ghosts = new Dictionary<string, float[]>();
       Debug.Log(e);
     }
-    return obj;
+    return ghosts;
   }
 
   private static void initPath()

@@ -23,7 +23,7 @@ public class Sender : MonoBehaviour
 	/// <summary>
 	/// Key that signs the results sent.
 	/// </summary>
-	private string k;
+	private string signingKey;
 
 	private void Awake()
 	{
@@ -32,7 +32,7 @@ public class Sender : MonoBehaviour
 
 	public void addk(string key)
 	{
-		this.k = key;
+		this.signingKey = key;
 	}
 
 	public static void newUser(Action<string, bool> cb)
@@ -84,7 +84,7 @@ public class Sender : MonoBehaviour
 
 	private string sign(string data)
 	{
-		using (HMACSHA256 hmac = new HMACSHA256(Encoding.UTF8.GetBytes(this.k)))
+		using (HMACSHA256 hmac = new HMACSHA256(Encoding.UTF8.GetBytes(this.signingKey)))
 		{
 			return Convert.ToHexStringLower(hmac.ComputeHash(Encoding.UTF8.GetBytes(data)));
 		}
