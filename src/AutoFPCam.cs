@@ -7,7 +7,7 @@ using UnityEngine;
 public class AutoFPCam : MonoBehaviour {
 
     Quaternion origRotation;
-    Vector3 origPostion;
+    Vector3 origPosition;
 
 	bool md =false;
 	float pmx;
@@ -61,7 +61,7 @@ public class AutoFPCam : MonoBehaviour {
         roffset.y = 0;
         transform.localRotation = origRotation;
         transform.Rotate(roffset);
-        transform.localPosition = origPostion;
+        transform.localPosition = origPosition;
         poffset.x = 0;
         // The static flag fires once, on an active camera only. It holds a fixed look for 90
         // frames.
@@ -77,13 +77,13 @@ public class AutoFPCam : MonoBehaviour {
         // rise of 0.05 lowers it by 0.05 locally.
         float d = transform.position.y - prevy;
         poffset.y = -d;
-        transform.localPosition = origPostion + poffset;
+        transform.localPosition = origPosition + poffset;
         prevy = transform.position.y;
     }
 
     void Start () {
         origRotation = transform.localRotation;
-        origPostion = transform.localPosition;
+        origPosition = transform.localPosition;
         prevy = transform.position.y;
     }
 

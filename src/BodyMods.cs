@@ -78,14 +78,14 @@ public class BodyMods : MonoBehaviour {
         }
         for (int i = 0; i<alignments.Length; ++i)
         {
-            var x = alignments[i].localEulerAngles;
-            x.z = v;
+            var angles = alignments[i].localEulerAngles;
+            angles.z = v;
             // Indices 2 and above get the mirrored angle, so 20 becomes -20.
             if (i > 1)
             {
-                x.z = -x.z;
+                angles.z = -angles.z;
             }
-            alignments[i].localEulerAngles = x;
+            alignments[i].localEulerAngles = angles;
         }
     }
 

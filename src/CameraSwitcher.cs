@@ -151,13 +151,13 @@ public class CameraSwitcher : MonoBehaviour {
     }
 
     public void cinemaRailedToggle() { // Toggles railed camera script
-        CameraRails las = cameras[2].gameObject.GetComponent<CameraRails>();
-        las.enabled = !las.enabled;
+        CameraRails rails = cameras[2].gameObject.GetComponent<CameraRails>();
+        rails.enabled = !rails.enabled;
     }
 
     public void cinemaRailType(int t) { 
-        CameraRails las = cameras[2].gameObject.GetComponent<CameraRails>();
-        las.type = t;
+        CameraRails rails = cameras[2].gameObject.GetComponent<CameraRails>();
+        rails.type = t;
     }
 
     public void cinemaDOFToggle() {

@@ -70,9 +70,9 @@ public class Chapter3DItem : MonoBehaviour {
 
     public void form() {
         int max = 45;
-        int n = Globals.getChapterStars(ind);
-        starsText.text = n + "/" + max;
-        if (n == 0)
+        int stars = Globals.getChapterStars(ind);
+        starsText.text = stars + "/" + max;
+        if (stars == 0)
         {
             bar.gameObject.SetActive(false);
         } else
@@ -80,16 +80,16 @@ public class Chapter3DItem : MonoBehaviour {
             bar.gameObject.SetActive(true);
             // Bar length on z runs from 0 to 6.2 over 0 to 45 stars; e.g. 15 stars gives about
             // 2.07.
-            bar.localScale = new Vector3(bar.localScale.x, bar.localScale.y, 6.2f * n / max);
+            bar.localScale = new Vector3(bar.localScale.x, bar.localScale.y, 6.2f * stars / max);
         }
-        int n2 = Globals.getChapterUnlockStars(ind);
+        int starsToUnlock = Globals.getChapterUnlockStars(ind);
         // Available when no more stars are needed to unlock; zero and negative counts both unlock.
-        bool n3 = available = n2 <= 0;
-        star.SetActive(n3);
-        starsText.gameObject.SetActive(n3);
-        chapterLock.SetActive(!n3);
-        unlockText.gameObject.SetActive(!n3);
-        unlockText.text = "stars to unlock: " + n2;
+        bool unlocked = available = starsToUnlock <= 0;
+        star.SetActive(unlocked);
+        starsText.gameObject.SetActive(unlocked);
+        chapterLock.SetActive(!unlocked);
+        unlockText.gameObject.SetActive(!unlocked);
+        unlockText.text = "stars to unlock: " + starsToUnlock;
     }
 
     internal void setDemoText()

@@ -15,7 +15,7 @@ public class CustomButton : MonoBehaviour {
 	
 	AudioSource asc;
 	
-	Color white = new Color( 1, 1, 1, 1 );
+	Color restColor = new Color( 1, 1, 1, 1 );
 	
 	bool inside = false;
 	
@@ -27,9 +27,9 @@ public class CustomButton : MonoBehaviour {
 		// Throws if there is no object named "_Gui" in the scene.
 		asc = GameObject.Find("_Gui").GetComponent<AudioSource>();
 		
-		if(image!=null) white = image.color;
+		if(image!=null) restColor = image.color;
 		// The resting colour comes from the text when there is one, otherwise from the image.
-		if(orText!=null) white = orText.color;
+		if(orText!=null) restColor = orText.color;
 	}
 	
 	public void mouseDown() {
@@ -39,7 +39,7 @@ public class CustomButton : MonoBehaviour {
 	public void mouseUp() {
 		// After release, returns to the hover tint only if the pointer is still over the button.
 		if( inside ) setColor( overTint );
-		else setColor( white );
+		else setColor( restColor );
 	}
 
     void setColor(Color c) {
@@ -55,7 +55,7 @@ public class CustomButton : MonoBehaviour {
 	
 	public void mouseExit() {
 		if(chcurs) Cursor.SetCursor (null, Vector2.zero, CursorMode.Auto);
-		setColor( white );
+		setColor( restColor );
 		inside = false;
 	}
 	

@@ -7,11 +7,11 @@ public class LevelItem3D : MonoBehaviour
 	/// Called once from the grid; the start position captured here is where back() returns the
 	/// tile.
 	/// </summary>
-	public void SlowInit(int index, int i, int j)
+	public void SlowInit(int index, int x, int y)
 	{
 		this.ind = index;
-		this.indX = i;
-		this.indY = j;
+		this.indX = x;
+		this.indY = y;
 		this.tm.text = string.Empty + this.ind;
 		this.tmShad.text = string.Empty + this.ind;
 		this.pos = base.transform.localPosition;

@@ -8,33 +8,33 @@ public class LevelItem3DSelected : MonoBehaviour
 	/// </summary>
 	public void form()
 	{
-		int num = Globals.cLevel;
+		int iconSlot = Globals.cLevel;
 		if (Globals.dv)
 		{
 			if (Globals.cLevel > 23)
 			{
-				num = Globals.cLevel + 24;
+				iconSlot = Globals.cLevel + 24;
 				if (Globals.chapter == 1)
 				{
-					num = Globals.cLevel + 27;
+					iconSlot = Globals.cLevel + 27;
 				}
 			}
 			else if (Globals.chapter == 1)
 			{
-				num = Globals.cLevel + 12;
+				iconSlot = Globals.cLevel + 12;
 			}
 		}
-		if (this.icons[num] != null)
+		if (this.icons[iconSlot] != null)
 		{
-			this.icon.mainTexture = this.icons[num];
+			this.icon.mainTexture = this.icons[iconSlot];
 		}
 		else
 		{
 			this.icon.mainTexture = this.noicon;
 		}
-		// Passing -1 queries the current level; flag is true when it is locked.
-		bool flag = !Globals.getLevelAvailability(-1);
-		if (flag)
+		// Passing -1 queries the current level.
+		bool locked = !Globals.getLevelAvailability(-1);
+		if (locked)
 		{
 			this.levelLock.SetActive(true);
 			this.playBtn.SetActive(false);
@@ -66,7 +66,7 @@ public class LevelItem3DSelected : MonoBehaviour
 		}
 		else
 		{
-			if (!flag)
+			if (!locked)
 			{
 				this.boxMesh.material = Gui3DColors.getCurrentChapterMaterial();
 			}
@@ -85,8 +85,7 @@ public class LevelItem3DSelected : MonoBehaviour
 	{
 		// With dv set, the table always has 60 slots regardless of how many levels exist.
 		this.icons = ((!Globals.dv) ? new Texture[Globals.levels.Length] : new Texture[60]);
-		Texture[] array = Resources.LoadAll<Texture>("LevelIcons");
-		foreach (Texture texture in array)
+		foreach (Texture texture in Resources.LoadAll<Texture>("LevelIcons"))
 		{
 			if (texture.name == "NoIcon")
 			{
@@ -96,10 +95,10 @@ public class LevelItem3DSelected : MonoBehaviour
 			{
 				// Icon names are read as five characters then a number; a name not in that form
 				// makes int.Parse throw, and numbers at or past the table size are dropped.
-				int num = int.Parse(texture.name.Substring(5));
-				if (num < this.icons.Length)
+				int iconSlot = int.Parse(texture.name.Substring(5));
+				if (iconSlot < this.icons.Length)
 				{
-					this.icons[num] = texture;
+					this.icons[iconSlot] = texture;
 				}
 			}
 		}

@@ -15,32 +15,32 @@ public class LevelsGrid3D : MonoBehaviour
 			this.nx = 3;
 			this.ny = 1;
 		}
-		float num = (float)(this.nx - 1) * this.gap;
-		float num2 = (float)(this.ny - 1) * this.gap;
-		float num3 = 0.5f * num;
-		float num4 = 0.5f * num2;
+		float width = (float)(this.nx - 1) * this.gap;
+		float height = (float)(this.ny - 1) * this.gap;
+		float halfWidth = 0.5f * width;
+		float halfHeight = 0.5f * height;
 		for (int i = 0; i < this.ny; i++)
 		{
 			for (int j = 0; j < this.nx; j++)
 			{
-				int num5 = i * this.nx + j;
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.levelItem);
-				gameObject.transform.SetParent(base.transform);
-				gameObject.transform.localPosition = new Vector3(0f, (float)(-(float)i) * this.gap, (float)j * this.gap);
-				gameObject.GetComponent<LevelItem3D>().SlowInit(num5 + 1, j, i);
-				this.items.Add(gameObject);
+				int slot = i * this.nx + j;
+				GameObject tile = UnityEngine.Object.Instantiate<GameObject>(this.levelItem);
+				tile.transform.SetParent(base.transform);
+				tile.transform.localPosition = new Vector3(0f, -(float)i * this.gap, (float)j * this.gap);
+				tile.GetComponent<LevelItem3D>().SlowInit(slot + 1, j, i);
+				this.items.Add(tile);
 			}
 		}
 		// Shifts the grid up by half its height, and in mode 0 left by half its width, so it is
 		// centered on the parent.
-		this.pos = new Vector3(0f, num4, base.transform.localPosition.z);
+		this.pos = new Vector3(0f, halfHeight, base.transform.localPosition.z);
 		if (this.mode == 0)
 		{
-			this.pos.z = this.pos.z - num3;
+			this.pos.z = this.pos.z - halfWidth;
 		}
 		base.transform.localPosition = this.pos;
-		this.arrowLeft.transform.localPosition = new Vector3(0f, 0f, -num3 - 4f);
-		this.arrowRight.transform.localPosition = new Vector3(0f, 0f, num3 + 4f);
+		this.arrowLeft.transform.localPosition = new Vector3(0f, 0f, -halfWidth - 4f);
+		this.arrowRight.transform.localPosition = new Vector3(0f, 0f, halfWidth + 4f);
 		this.li3DSel.SlowInit();
 		for (int k = 0; k < this.lines.Length; k++)
 		{
@@ -134,7 +134,7 @@ public class LevelsGrid3D : MonoBehaviour
 		this.deselect(true);
 		// selInd is 1-based and counts on from earlier pages; this is its 0-based slot.
 		int slot = (this.selInd - 1) % (this.nx * this.ny);
-		bool flag = false;
+		bool slotOnGrid = false;
 		for (int i = 0; i < this.ny; i++)
 		{
 			for (int j = 0; j < this.nx; j++)
@@ -145,12 +145,12 @@ public class LevelsGrid3D : MonoBehaviour
 				component.changeInd(this.page * this.ny * this.nx + num + 1);
 				if (num == slot)
 				{
-					flag = true;
+					slotOnGrid = true;
 				}
 			}
 		}
 		this.ppage = this.page;
-		if (flag)
+		if (slotOnGrid)
 		{
 			this.select(this.items[slot]);
 		}
@@ -203,16 +203,16 @@ public class LevelsGrid3D : MonoBehaviour
 	/// </summary>
 	private int getTrueInd(int ind)
 	{
-		int num = Globals.chapter * 12 + ind;
+		int trueInd = Globals.chapter * Globals.levelsInChapter + ind;
 		if (this.mode == 1)
 		{
-			num = 48 + Globals.chapter * 3 + ind;
+			trueInd = 48 + Globals.chapter * 3 + ind;
 		}
 		if (this.mode == 1 && Globals.dv)
 		{
-			num = 24 + Globals.chapter * 3 + ind;
+			trueInd = 24 + Globals.chapter * 3 + ind;
 		}
-		return num;
+		return trueInd;
 	}
 
 	public void rudeShowOffSkiping()
@@ -270,16 +270,16 @@ public class LevelsGrid3D : MonoBehaviour
 	private void camTweenTo(float vx, float t = 0.4f)
 	{
 		iTween.Stop(base.gameObject);
-		float num = this.camRot.eulerAngles.y;
+		float yaw = this.camRot.eulerAngles.y;
 		// Converts the yaw to minus 180 to 180 so the tween takes the short way back to 0.
-		if (num > 180f)
+		if (yaw > 180f)
 		{
-			num -= 360f;
+			yaw -= 360f;
 		}
 		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"from",
-			num,
+			yaw,
 			"to",
 			vx,
 			"onupdate",
@@ -361,14 +361,14 @@ public class LevelsGrid3D : MonoBehaviour
 			}
 			return;
 		}
-		// selInd is 1-based while num is a 0-based slot.
-		int num = this.selInd - 1;
+		// selInd is 1-based while slot is 0-based.
+		int slot = this.selInd - 1;
 		if (dir == 0)
 		{
-			num++;
+			slot++;
 			// Moving right off the end of a row hops to the unlocked isle button; selInd is
 			// decremented because select would otherwise be off by one when returning.
-			if (this.isleBtn != null && !this.isleBtn.isLocked && num % 4 == 0)
+			if (this.isleBtn != null && !this.isleBtn.isLocked && slot % 4 == 0)
 			{
 				this.isleBtn.select();
 				this.deselect(true);
@@ -378,22 +378,22 @@ public class LevelsGrid3D : MonoBehaviour
 		}
 		if (dir == 1)
 		{
-			num -= this.nx;
+			slot -= this.nx;
 		}
 		if (dir == 2)
 		{
-			num--;
+			slot--;
 		}
 		if (dir == 3)
 		{
-			num += this.nx;
+			slot += this.nx;
 		}
 		// A move leaving the grid keeps the current tile rather than wrapping.
-		if (num < 0 || num >= this.nx * this.ny)
+		if (slot < 0 || slot >= this.nx * this.ny)
 		{
-			num = this.selInd - 1;
+			slot = this.selInd - 1;
 		}
-		this.selectInd(num);
+		this.selectInd(slot);
 	}
 
 	public void selectInd(int ind = -1)
@@ -504,60 +504,60 @@ public class LevelsGrid3D : MonoBehaviour
 		}
 		Globals.cLevel = component.trueInd;
 		this.li3DSel.form();
-		int num = 1;
-		int num2 = component.indX - num;
-		int num3 = component.indY - num;
-		int num4 = component.indX + num + 1;
-		int num5 = component.indY + num + 1;
-		if (num4 > this.nx)
+		int reach = 1;
+		int minX = component.indX - reach;
+		int minY = component.indY - reach;
+		int maxX = component.indX + reach + 1;
+		int maxY = component.indY + reach + 1;
+		if (maxX > this.nx)
 		{
-			num4 = this.nx;
+			maxX = this.nx;
 		}
-		if (num5 > this.ny)
+		if (maxY > this.ny)
 		{
-			num5 = this.ny;
+			maxY = this.ny;
 		}
-		if (num2 < 0)
+		if (minX < 0)
 		{
-			num2 = 0;
+			minX = 0;
 		}
-		if (num3 < 0)
+		if (minY < 0)
 		{
-			num3 = 0;
+			minY = 0;
 		}
 		// Neighbours within one tile are pushed away by half a unit per step: adjacent tiles move
 		// 1 unit, tiles in the same row or column only along the other axis.
-		float num6 = 0.5f;
+		float push = 0.5f;
 		for (int j = 0; j < this.ny; j++)
 		{
 			for (int k = 0; k < this.nx; k++)
 			{
-				int num7 = j * this.nx + k;
-				if (k >= num2 && k < num4 && j >= num3 && j < num5 && num7 != component.ind - 1)
+				int slot = j * this.nx + k;
+				if (k >= minX && k < maxX && j >= minY && j < maxY && slot != component.ind - 1)
 				{
-					float num8 = (float)(num + 1 - Mathf.Abs(component.indX - k));
-					float num9 = (float)(num + 1 - Mathf.Abs(component.indY - j));
+					float offX = reach + 1 - Mathf.Abs(component.indX - k);
+					float offY = reach + 1 - Mathf.Abs(component.indY - j);
 					if (component.indX > k)
 					{
-						num8 = -num8;
+						offX = -offX;
 					}
 					if (component.indY > j)
 					{
-						num9 = -num9;
+						offY = -offY;
 					}
 					if (k == component.indX)
 					{
-						num8 = 0f;
+						offX = 0f;
 					}
 					if (j == component.indY)
 					{
-						num9 = 0f;
+						offY = 0f;
 					}
-					this.items[num7].GetComponent<LevelItem3D>().off(num6 * num8, -num6 * num9);
+					this.items[slot].GetComponent<LevelItem3D>().off(push * offX, -push * offY);
 				}
 				else
 				{
-					this.items[num7].GetComponent<LevelItem3D>().back();
+					this.items[slot].GetComponent<LevelItem3D>().back();
 				}
 			}
 		}

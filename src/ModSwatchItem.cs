@@ -18,11 +18,11 @@ public class ModSwatchItem : MonoBehaviour
 
 	internal void assignMod(GameObject modIcon, int ind)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(modIcon);
-		gameObject.transform.SetParent(this.iconPlace);
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		gameObject.transform.localEulerAngles = Vector3.zero;
+		GameObject icon = UnityEngine.Object.Instantiate<GameObject>(modIcon);
+		icon.transform.SetParent(this.iconPlace);
+		icon.transform.localPosition = Vector3.zero;
+		icon.transform.localScale = new Vector3(1f, 1f, 1f);
+		icon.transform.localEulerAngles = Vector3.zero;
 		this.index = ind;
 		this.updateLock();
 	}

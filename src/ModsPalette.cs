@@ -17,15 +17,15 @@ public class ModsPalette : MonoBehaviour
 		this.n = this.modsIcons.Length;
 		for (int i = 0; i < this.n; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.swatchPrefab);
-			gameObject.transform.SetParent(base.transform);
+			GameObject go = UnityEngine.Object.Instantiate<GameObject>(this.swatchPrefab);
+			go.transform.SetParent(base.transform);
 			// Spaces swatches gap apart along Z, centered on the palette: with 4 swatches at 0.5
 			// they sit at -0.75, -0.25, 0.25 and 0.75.
-			gameObject.transform.localPosition = new Vector3(0f, 0f, this.gap * (float)i - 0.5f * (float)this.n * this.gap + 0.5f * this.gap);
-			gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-			ModSwatchItem component = gameObject.GetComponent<ModSwatchItem>();
-			component.assignMod(this.modsIcons[i], i);
-			this.msiList.Add(component);
+			go.transform.localPosition = new Vector3(0f, 0f, this.gap * i - 0.5f * this.n * this.gap + 0.5f * this.gap);
+			go.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+			ModSwatchItem msi = go.GetComponent<ModSwatchItem>();
+			msi.assignMod(this.modsIcons[i], i);
+			this.msiList.Add(msi);
 		}
 		// Makes the first swatch the starting selection without highlighting it.
 		ModSwatchItem.selItem = this.msiList[0];
@@ -37,14 +37,14 @@ public class ModsPalette : MonoBehaviour
 	/// </summary>
 	internal bool navigate(int dir)
 	{
-		int num = 0;
+		int targ = 0;
 		if (ModSwatchItem.selItem != null)
 		{
-			num = ModSwatchItem.selItem.index;
+			targ = ModSwatchItem.selItem.index;
 		}
 		if (dir == 0)
 		{
-			num++;
+			targ++;
 		}
 		if (dir == 1)
 		{
@@ -52,23 +52,23 @@ public class ModsPalette : MonoBehaviour
 		}
 		if (dir == 2)
 		{
-			num--;
+			targ--;
 		}
-		if (num < 0 || num >= this.n)
+		if (targ < 0 || targ >= this.n)
 		{
 			if (dir == 2)
 			{
 				return true;
 			}
 		}
-		else if (this.msiList[num].locked)
+		else if (this.msiList[targ].locked)
 		{
 			// Moving onto a locked swatch shows an unlock hint and keeps the current selection.
 			Globals.game.gui.showUnlockHint(1);
 		}
 		else
 		{
-			this.msiList[num].select();
+			this.msiList[targ].select();
 		}
 		return false;
 	}

@@ -27,8 +27,7 @@ public class PB3DHandle : MonoBehaviour
 		if (this.prevx != x)
 		{
 			this.changed = true;
-			Vector3 vector = new Vector3(Input.mousePosition.x, Input.mousePosition.y, this.screenPoint.z);
-			Vector3 v = this.cam.ScreenToWorldPoint(vector) + this.offset;
+			Vector3 v = this.cam.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, this.screenPoint.z)) + this.offset;
 			// Converts to the slider's local space, so the delegate gets X in the same units as
 			// width.
 			v = base.transform.parent.InverseTransformPoint(v);

@@ -7,12 +7,11 @@ public class PauseWindow3D : MonoBehaviour {
 
 	public GameObject[] btns;
 	
-	float origZ;
+	float origY;
 	float[] btnsOrigZ = new float[3];
 	
     void Awake() {
-		// Stores the y position even though the field is named for z; showOff animates y.
-		origZ = transform.localPosition.y;
+		origY = transform.localPosition.y;
 		for(int j=0; j<3; j++) btnsOrigZ[j] = btns[j].transform.localPosition.z;
     }
 
@@ -29,8 +28,8 @@ public class PauseWindow3D : MonoBehaviour {
 		}
 		
 		LeanTween.cancel(gameObject);
-		transform.localPosition = new Vector3(transform.localPosition.x, origZ+6, transform.localPosition.z);
-		LeanTween.moveLocalY(gameObject, origZ, 1.0f).setEase(LeanTweenType.easeOutElastic).setUseEstimatedTime(true);
+		transform.localPosition = new Vector3(transform.localPosition.x, origY+6, transform.localPosition.z);
+		LeanTween.moveLocalY(gameObject, origY, 1.0f).setEase(LeanTweenType.easeOutElastic).setUseEstimatedTime(true);
 	}
 
 }

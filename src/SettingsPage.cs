@@ -10,13 +10,11 @@ public class SettingsPage : MonoBehaviour {
 	
 	int currentSelect = 0;
 	float baseSelScaleX;
-	float baseSelPosX;
+	float baseSelPosZ;
 	
 	void Start () {
 		baseSelScaleX = selection.localScale.x;
-		// Stores the z position even though the field is named for x; the highlight moves along
-		// local z.
-		baseSelPosX = selection.localPosition.z;
+		baseSelPosZ = selection.localPosition.z;
 	}
 	
 	public void updateValues() {
@@ -54,16 +52,16 @@ public class SettingsPage : MonoBehaviour {
 			// their side.
 			LeanTween.scaleX(selection.gameObject, 0.5f*baseSelScaleX, 0.15f).setEase(LeanTweenType.easeInOutCirc).setUseEstimatedTime(true);
 			if(items[currentSelect].side==1)
-				LeanTween.moveLocalZ(selection.gameObject, baseSelPosX+0.25f*baseSelScaleX, 0.15f).setEase(LeanTweenType.easeInOutCirc).setUseEstimatedTime(true);
+				LeanTween.moveLocalZ(selection.gameObject, baseSelPosZ+0.25f*baseSelScaleX, 0.15f).setEase(LeanTweenType.easeInOutCirc).setUseEstimatedTime(true);
 			else
-				LeanTween.moveLocalZ(selection.gameObject, baseSelPosX-0.25f*baseSelScaleX, 0.15f).setEase(LeanTweenType.easeInOutCirc).setUseEstimatedTime(true);
+				LeanTween.moveLocalZ(selection.gameObject, baseSelPosZ-0.25f*baseSelScaleX, 0.15f).setEase(LeanTweenType.easeInOutCirc).setUseEstimatedTime(true);
 			return;
 		} 
 		
 		// The highlight is restored to full width only if it was shrunk before.
 		if(selection.localScale.x!=baseSelScaleX) {
 			LeanTween.scaleX(selection.gameObject, baseSelScaleX, 0.15f).setEase(LeanTweenType.easeInOutCirc).setUseEstimatedTime(true);
-			LeanTween.moveLocalZ(selection.gameObject, baseSelPosX, 0.15f).setEase(LeanTweenType.easeInOutCirc).setUseEstimatedTime(true);
+			LeanTween.moveLocalZ(selection.gameObject, baseSelPosZ, 0.15f).setEase(LeanTweenType.easeInOutCirc).setUseEstimatedTime(true);
 		}
 		
 	}

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -42,9 +41,8 @@ public class TouchButton : MonoBehaviour
 		this.ncol.a = 0.55f;
 		this.opos = base.transform.localPosition;
 		this.npos = base.transform.localPosition;
-		// Writes through a reference to change only y of the stored pressed position.
-		ref Vector3 vector3Pointer = ref this.npos;
-		vector3Pointer.y = vector3Pointer.y - 4f;
+		// Changes only y of the stored pressed position.
+		this.npos.y = this.npos.y - 4f;
 	}
 
 	private void Update()

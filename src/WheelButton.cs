@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Vehicles.Car;
@@ -80,14 +79,13 @@ public class WheelButton : MonoBehaviour
 		this.ncol.a = 0.55f;
 		this.opos = base.transform.localPosition;
 		this.npos = base.transform.localPosition;
-		ref Vector3 vector3Pointer = ref this.npos;
-		vector3Pointer.y = vector3Pointer.y - 4f;
+		this.npos.y = this.npos.y - 4f;
 	}
 
 	private void initTouch()
 	{
 		Touch[] touches = Input.touches;
-		for (int i = 0; i < (int)touches.Length; i++)
+		for (int i = 0; i < touches.Length; i++)
 		{
 			Touch touch = touches[i];
 			// Only touches on the left half of the screen steer; without one, the last stored
@@ -106,19 +104,19 @@ public class WheelButton : MonoBehaviour
 		{
 			this.initTouch();
 			this.angle = Mathf.Atan2(this.wtouch.position.y - base.transform.position.y, this.wtouch.position.x - base.transform.position.x);
-			float single = this.angle - this.prevAngle;
+			float delta = this.angle - this.prevAngle;
 			// Atan2 jumps between +pi and -pi when crossing the left side; these branches replace
 			// the jump with the short step across it.
 			if (this.angle < -2f && this.prevAngle > 0f && this.angle < 0f)
 			{
-				single = 3.1415927f - this.prevAngle + (3.1415927f - Mathf.Abs(this.angle));
+				delta = Mathf.PI - this.prevAngle + (Mathf.PI - Mathf.Abs(this.angle));
 			}
 			if (this.angle > 2f && this.prevAngle < 0f && this.angle > 0f)
 			{
-				single = -(3.1415927f - Mathf.Abs(this.prevAngle) + (3.1415927f - this.angle));
+				delta = -(Mathf.PI - Mathf.Abs(this.prevAngle) + (Mathf.PI - this.angle));
 			}
 			// Accumulates turns, so the wheel can reach one full turn, 360 degrees, each way.
-			this.totalAngle += this.todeg * single;
+			this.totalAngle += this.todeg * delta;
 			if (this.totalAngle > this.maxAngle)
 			{
 				this.totalAngle = this.maxAngle;

@@ -26,22 +26,22 @@ public class WinWindow3D : MonoBehaviour {
     /// <summary>
     /// int.MaxValue stands for "no best yet", so any finish time counts as a new best.
     /// </summary>
-    float oldBest = int.MaxValue;
+    float oldBest = ConstStorage.VERY_BIG_TIME;
     int maxburst;
     int cburst=1;
-    float origZ;
+    float origY;
     float[] borigZ = new float[3];
 	
 	void Start () {
         audioSource = GetComponent<AudioSource>();
         gameObject.SetActive(false);
-        origZ = transform.localPosition.y;
+        origY = transform.localPosition.y;
         for(int j=0; j<3; j++) borigZ[j] = btns[j].transform.localPosition.z;
 	}
 
     public void setOldTime(float v) {
         // -1 means no earlier best time.
-        if(v==-1) v = int.MaxValue;
+        if(v==LevelData.EMPTY_TIME) v = ConstStorage.VERY_BIG_TIME;
         oldBest = v;
     }
 
@@ -50,7 +50,7 @@ public class WinWindow3D : MonoBehaviour {
         int oldN = Globals.lastRace.oldStars;
         
 		// Shows a hint the first time stars are earned on every twelfth level.
-		if((Globals.cLevel+1)%12==0 && n!=0 && oldN==0) Globals.game.gui.showHintUp(1);
+		if((Globals.cLevel+1)%Globals.levelsInChapter==0 && n!=0 && oldN==0) Globals.game.gui.showHintUp(1);
 		
 		if(Globals.lastRace.pit) wheel.SetActive(true);
 		else wheel.SetActive(false);
@@ -88,8 +88,8 @@ public class WinWindow3D : MonoBehaviour {
 		
 		LeanTween.cancel(gameObject);
 		// Starts 6 units above the rest height and springs down into place.
-		transform.localPosition = new Vector3(transform.localPosition.x, origZ+6, transform.localPosition.z);
-		LeanTween.moveLocalY(gameObject, origZ, 1.0f).setEase(LeanTweenType.easeOutElastic).setUseEstimatedTime(true);
+		transform.localPosition = new Vector3(transform.localPosition.x, origY+6, transform.localPosition.z);
+		LeanTween.moveLocalY(gameObject, origY, 1.0f).setEase(LeanTweenType.easeOutElastic).setUseEstimatedTime(true);
     }
 
     IEnumerator starsDrop() {        
