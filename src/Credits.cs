@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -70,13 +69,13 @@ public class Credits : MonoBehaviour
 			"to",
 			1f,
 			"onupdate",
-			"onTween",
+			"onResultsFadeIn",
 			"time",
 			0.5f
 		}));
 	}
 
-	private void onTween(float v)
+	private void onResultsFadeIn(float v)
 	{
 		this.results.alpha = v;
 	}
@@ -93,7 +92,7 @@ public class Credits : MonoBehaviour
 			"to",
 			1f,
 			"onupdate",
-			"onTween2",
+			"onAuthorsFadeIn",
 			"time",
 			0.5f
 		}));
@@ -101,7 +100,7 @@ public class Credits : MonoBehaviour
 		this.finished = true;
 	}
 
-	private void onTween2(float v)
+	private void onAuthorsFadeIn(float v)
 	{
 		this.results.alpha = 1f - v;
 		this.authors.alpha = v;

@@ -21,8 +21,7 @@ public class FPSDisplay : MonoBehaviour {
         // A smoothed 0.0167 s reads as 16.7 ms (60 fps).
         float msec = deltaTime * 1000.0f;
         float fps = 1.0f / deltaTime;
-        string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
-        debug.text = text;
+        debug.text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
         // Refreshes the text once per second, while the average updates every frame.
         Invoke("checkFPS", 1);
     }

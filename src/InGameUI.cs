@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -138,15 +137,15 @@ public class InGameUI : MonoBehaviour
 
 	public void showHintTop(int type = 0)
 	{
-		Text componetInChildren = this.hintUp.GetComponentInChildren<Text>();
+		Text hintText = this.hintUp.GetComponentInChildren<Text>();
 		// Types other than 0 and 1 leave the previous text in place.
 		if (type == 0)
 		{
-			componetInChildren.text = "New paint unlocked!";
+			hintText.text = "New paint unlocked!";
 		}
 		if (type == 1)
 		{
-			componetInChildren.text = "New body kit unlocked!";
+			hintText.text = "New body kit unlocked!";
 		}
 		this.hintTopRT = this.hintUp.GetComponent<RectTransform>();
 		this.hintUp.SetActive(true);

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -18,7 +17,7 @@ public class KeyHintsInGame : MonoBehaviour
 	{
 		// Both arrays are indexed by the gamepad array's length, so picsKeyboard must be at least
 		// as long.
-		for (int i = 0; i < (int)this.picsGamepad.Length; i++)
+		for (int i = 0; i < this.picsGamepad.Length; i++)
 		{
 			this.picsGamepad[i].SetActive(true);
 			this.picsKeyboard[i].SetActive(false);
@@ -27,7 +26,7 @@ public class KeyHintsInGame : MonoBehaviour
 
 	public void switchToKeyboard()
 	{
-		for (int i = 0; i < (int)this.picsGamepad.Length; i++)
+		for (int i = 0; i < this.picsGamepad.Length; i++)
 		{
 			this.picsGamepad[i].SetActive(false);
 			this.picsKeyboard[i].SetActive(true);

@@ -23,7 +23,7 @@ public class LevelSelect : MonoBehaviour {
 	private bool inited;
 
 	private bool cancelDrag;
-	private Vector3 tmp;
+	private Vector3 gridPos;
 
 
 	public void SlowInit() {
@@ -101,9 +101,9 @@ public class LevelSelect : MonoBehaviour {
 	}
 
 	private void updateGridPos(float v) {
-		tmp = grid.anchoredPosition;
-		tmp.x = v;
-		grid.anchoredPosition = tmp;
+		gridPos = grid.anchoredPosition;
+		gridPos.x = v;
+		grid.anchoredPosition = gridPos;
 	}
 
 	private void onTweenComplete() {

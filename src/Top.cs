@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -51,7 +50,7 @@ public class Top : MonoBehaviour
 		for (int i = 0; i < this.n; i++)
 		{
 			// Rows beyond the returned entries are hidden; entries beyond n are ignored.
-			if (i >= (int)topStruct.top.Length)
+			if (i >= topStruct.top.Length)
 			{
 				this.topItems[i].gameObject.SetActive(false);
 			}
@@ -74,13 +73,13 @@ public class Top : MonoBehaviour
 		this.topItems = new TopItem[this.n];
 		for (int i = 0; i < this.n; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.topPref);
-			gameObject.transform.SetParent(base.gameObject.transform);
+			GameObject go = UnityEngine.Object.Instantiate<GameObject>(this.topPref);
+			go.transform.SetParent(base.gameObject.transform);
 			// Rows start at y 234 and step down by gap; with gap 42 the tenth row sits at 234 -
 			// 42*9 = -144.
-			gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-168f, 234f - this.gap * (float)i);
-			gameObject.GetComponent<RectTransform>().localScale = new Vector3(2.3f, 2.3f, 1f);
-			this.topItems[i] = gameObject.GetComponent<TopItem>();
+			go.GetComponent<RectTransform>().anchoredPosition = new Vector2(-168f, 234f - this.gap * i);
+			go.GetComponent<RectTransform>().localScale = new Vector3(2.3f, 2.3f, 1f);
+			this.topItems[i] = go.GetComponent<TopItem>();
 		}
 	}
 }

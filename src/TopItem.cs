@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -77,12 +76,12 @@ public class TopItem : MonoBehaviour
 
 	private float[] arrayToFloat(string[] sa)
 	{
-		float[] single = new float[(int)sa.Length];
-		for (int i = 0; i < (int)sa.Length; i++)
+		float[] values = new float[sa.Length];
+		for (int i = 0; i < sa.Length; i++)
 		{
-			single[i] = float.Parse(sa[i]);
+			values[i] = float.Parse(sa[i]);
 		}
-		return single;
+		return values;
 	}
 
 	internal void upd(int i, string t, string u)

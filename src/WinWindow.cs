@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -43,7 +42,7 @@ public class WinWindow : MonoBehaviour
 	/// <summary>
 	/// Marks "no previous best"; int.MaxValue rounds to this float.
 	/// </summary>
-	private float oldBest = 2.14748365E+09f;
+	private float oldBest = ConstStorage.VERY_BIG_TIME;
 
 	public WinWindow()
 	{
@@ -90,15 +89,15 @@ public class WinWindow : MonoBehaviour
 		if (v == -1)
 		{
 			// -1 means no stored time; turned into the largest int so any time beats it.
-			v = 2147483647;
+			v = ConstStorage.VERY_BIG_TIME;
 		}
 		this.oldBest = (float)v;
 	}
 
 	public void updateData()
 	{
-		int num = Globals.lastRace.stars;
-		int num1 = Globals.lastRace.oldStars;
+		int stars = Globals.lastRace.stars;
+		int oldStars = Globals.lastRace.oldStars;
 		// Forced off here, so the cup slot shows only after a pit race.
 		Globals.cupEnabled = false;
 		if (Globals.lastRace.pit || Globals.cupEnabled)
@@ -109,11 +108,11 @@ public class WinWindow : MonoBehaviour
 		{
 			this.starsImages[3].gameObject.SetActive(false);
 		}
-		if ((float)Globals.lastRace.time < this.oldBest)
+		if (Globals.lastRace.time < this.oldBest)
 		{
 			this.newBest.gameObject.SetActive(true);
 			// The crossed-out old best shows only when a real earlier time existed.
-			if (this.oldBest != 2.14748365E+09f)
+			if (this.oldBest != ConstStorage.VERY_BIG_TIME)
 			{
 				this.oldBestCross.SetActive(true);
 			}
@@ -127,32 +126,32 @@ public class WinWindow : MonoBehaviour
 			this.newBest.gameObject.SetActive(false);
 			this.oldBestCross.SetActive(false);
 		}
-		this.time.text = string.Concat("Time:        ", Globals.fframesToTime((float)Globals.lastRace.time));
+		this.time.text = string.Concat("Time:        ", Globals.fframesToTime(Globals.lastRace.time));
 		this.bestTime.text = string.Concat("Best time:  ", Globals.fframesToTime(this.oldBest));
 		// Saved for the next race in this session, after the old value is shown.
-		this.oldBest = (float)Globals.lastRace.bestTime;
+		this.oldBest = Globals.lastRace.bestTime;
 		if (this.audioSource == null)
 		{
 			this.audioSource = base.GetComponent<AudioSource>();
 		}
 		this.audioSource.PlayOneShot(this.winSound);
-		if (num == 0)
+		if (stars == 0)
 		{
 			this.title.text = "FINISH!";
 		}
-		if (num == 1)
+		if (stars == 1)
 		{
 			this.title.text = "NOT BAD!";
 		}
-		if (num == 2)
+		if (stars == 2)
 		{
 			this.title.text = "GOOD!";
 		}
-		if (num == 3)
+		if (stars == 3)
 		{
 			this.title.text = "AWESOME!";
 		}
-		if (num == 4)
+		if (stars == 4)
 		{
 			this.title.text = "GOLD WHEEL!";
 		}
@@ -163,7 +162,7 @@ public class WinWindow : MonoBehaviour
 			this.starsImages[i].color = color;
 			// Stars earned earlier are full but faded; the rest are empty until starsDrop fills
 			// them.
-			if (i >= num1)
+			if (i >= oldStars)
 			{
 				this.starsImages[i].sprite = (i == 3 ? this.emptyCup : this.emptyStar);
 			}
@@ -176,7 +175,7 @@ public class WinWindow : MonoBehaviour
 			}
 		}
 		this.cburst = 0;
-		this.maxburst = num;
+		this.maxburst = stars;
 		base.StartCoroutine(this.starsDrop());
 		this.nextAvailability();
 	}
