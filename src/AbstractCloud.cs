@@ -15,7 +15,7 @@ public class AbstractCloud : MonoBehaviour {
     /// A 10 by 5 grid. w = 140 spans z and h = 25 spans y, both centred on the parent.
     /// </summary>
     private GameObject[] particles = new GameObject[nx*ny];
-	private float w = gx * 10f;
+	private float w = gx * nx;
 	private float h = ny * gy;
 
     	// Use this for initialization

@@ -27,7 +27,7 @@ public class CFrame5 : MonoBehaviour
 
     /// <summary>
     /// Writes go to the shared material, so every renderer using it sees the change; 1 keeps the
-    /// fog fully shown until gogo fades it.
+    /// fog fully shown until riseAndFade fades it.
     /// </summary>
     void Start()
     {
@@ -57,7 +57,7 @@ public class CFrame5 : MonoBehaviour
         }
         shake = true;
 
-        Invoke("gogo", 3);
+        Invoke("riseAndFade", 3);
 
         Color transp = new Color(1, 1, 1, 0);
         title.color = transp;
@@ -65,7 +65,7 @@ public class CFrame5 : MonoBehaviour
         thanks.color = transp;
     }
 
-    void gogo()
+    void riseAndFade()
     {
         LeanTween.moveLocalY(tree.gameObject, 1.03f, 16).setEase(LeanTweenType.easeOutCirc);
 

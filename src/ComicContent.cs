@@ -30,9 +30,9 @@ public class ComicContent : MonoBehaviour
             // reach.
             if (Physics.Raycast(ray, out hit))
             {
-                string name = hit.transform.gameObject.name;
+                string hitName = hit.transform.gameObject.name;
 
-                switch (name)
+                switch (hitName)
                 {
                     case "Skip":
                         skipComic();
@@ -237,10 +237,10 @@ public class ComicContent : MonoBehaviour
             clock.gameObject.SetActive(true);
         }
 
-        Invoke("afterInvoke", 3.5f);
+        Invoke("afterClock", 3.5f);
     }
 
-    private void afterInvoke()
+    private void afterClock()
     {
         if (clock != null)
         {
