@@ -139,11 +139,11 @@ public class LevelsGrid3D : MonoBehaviour
 		{
 			for (int j = 0; j < this.nx; j++)
 			{
-				int num = i * this.nx + j;
-				LevelItem3D component = this.items[num].GetComponent<LevelItem3D>();
+				int gridSlot = i * this.nx + j;
+				LevelItem3D component = this.items[gridSlot].GetComponent<LevelItem3D>();
 				// Display numbers continue across pages: page 1 of a 4 by 3 grid shows 13 to 24.
-				component.changeInd(this.page * this.ny * this.nx + num + 1);
-				if (num == slot)
+				component.changeInd(this.page * this.ny * this.nx + gridSlot + 1);
+				if (gridSlot == slot)
 				{
 					slotOnGrid = true;
 				}
@@ -184,10 +184,10 @@ public class LevelsGrid3D : MonoBehaviour
 		{
 			for (int j = 0; j < this.nx; j++)
 			{
-				int num = i * this.nx + j;
-				LevelItem3D component = this.items[num].GetComponent<LevelItem3D>();
-				component.trueInd = this.getTrueInd(num);
-				component.changeInd(num + 1);
+				int slot = i * this.nx + j;
+				LevelItem3D component = this.items[slot].GetComponent<LevelItem3D>();
+				component.trueInd = this.getTrueInd(slot);
+				component.changeInd(slot + 1);
 			}
 		}
 		this.li3DSel.form();
@@ -221,8 +221,8 @@ public class LevelsGrid3D : MonoBehaviour
 		{
 			for (int j = 0; j < this.nx; j++)
 			{
-				int num = i * this.nx + j;
-				LevelItem3D component = this.items[num].GetComponent<LevelItem3D>();
+				int slot = i * this.nx + j;
+				LevelItem3D component = this.items[slot].GetComponent<LevelItem3D>();
 				component.stopChanging();
 			}
 		}
@@ -242,9 +242,9 @@ public class LevelsGrid3D : MonoBehaviour
 		{
 			for (int j = 0; j < this.nx; j++)
 			{
-				int num = i * this.nx + j;
-				LevelItem3D component = this.items[num].GetComponent<LevelItem3D>();
-				component.trueInd = this.getTrueInd(num);
+				int slot = i * this.nx + j;
+				LevelItem3D component = this.items[slot].GetComponent<LevelItem3D>();
+				component.trueInd = this.getTrueInd(slot);
 				component.form();
 			}
 		}
@@ -320,8 +320,8 @@ public class LevelsGrid3D : MonoBehaviour
 		{
 			for (int j = 0; j < this.nx; j++)
 			{
-				int num = i * this.nx + j;
-				this.items[num].GetComponent<LevelItem3D>().back();
+				int slot = i * this.nx + j;
+				this.items[slot].GetComponent<LevelItem3D>().back();
 			}
 		}
 		this.camTweenTo(0f, 0.4f);
